@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// Tween the object's color.
+/// </summary>
+
+public class TweenSpriteColor : UITweener
+{
+	
+	SpriteRenderer mImage;
+
+	public Color from = Color.white;
+	public Color to = Color.white;
+
+
+    public Color color
+	{
+			get
+			{
+				if (mImage != null) return mImage.color;
+                return Color.black;
+			}
+			set
+			{
+				if (mImage != null)
+					mImage.color = value;
+
+			}
+
+	}
+
+
+	/// <summary>
+	/// The SpriteRenderer is looked up once. Without one, the colour setter does nothing and the
+	/// getter reports black.
+	/// </summary>
+	void Awake()
+	{
+		
+		mImage = GetComponent<SpriteRenderer>();
+	}
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		color = Color.Lerp (from, to, factor);
+	}
+
+	static public TweenTextColor Begin (GameObject go, float duration, Color color)
+    {
+		TweenTextColor comp = UITweener.Begin<TweenTextColor>(go, duration);
+		comp.from = comp.color;
+		comp.to = color;
+
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+		return comp;
+	}
+
+}
