@@ -26,6 +26,8 @@ public class AudioPlayer : MonoBehaviour
 
 	void Awake()
 	{
+		if (instance == null)
+			instance = this;
 	}
 
 	void OnDestroy()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Equals.Multipurpose;
 
 public class BodyArea : TrigerArea {
 	public Mouth mouth; // burnos objektas

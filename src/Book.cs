@@ -1,4 +1,3 @@
-using Equals.Multipurpose;
 using UnityEngine;
 
 /// <summary>

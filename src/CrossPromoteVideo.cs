@@ -104,10 +104,10 @@ public class CrossPromoteVideo : UniversalServerAdverts<CrossPromoteDataFinal>
 
         m_Panel.transform.Find("Right").Find("AppName").GetComponent<Text>().text = m_Components[index].m_AppName;
 
-        m_Panel.transform.Find("Right").Find("ButtonDownload").GetComponent<Button>().onClick.RemoveAllListeners();
-        m_Panel.transform.Find("Right").Find("ButtonDownload").GetComponent<Button>().onClick.AddListener(() => ButtonOpenStore(index));
-        m_Panel.transform.Find("Right").Find("ButtonClose").GetComponent<Button>().onClick.RemoveAllListeners();
-        m_Panel.transform.Find("Right").Find("ButtonClose").GetComponent<Button>().onClick.AddListener(ButtonCloseAd);
+        m_Panel.transform.Find("Right").Find("ButtonDownload").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        m_Panel.transform.Find("Right").Find("ButtonDownload").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ButtonOpenStore(index));
+        m_Panel.transform.Find("Right").Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+        m_Panel.transform.Find("Right").Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ButtonCloseAd);
     }
 
     private void Awake()

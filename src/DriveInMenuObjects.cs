@@ -121,6 +121,12 @@ public class DriveInMenuObjects : MonoBehaviour
 	/// </summary>
 	public void Reset()
 	{
+		transform.localPosition = startPosition;
+		transform.localScale = startScale;
+		if (needToDriveIn)
+		{
+			DriveInScaleIn();
+		}
 	}
 
 	/// <summary>
@@ -128,6 +134,12 @@ public class DriveInMenuObjects : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
+		startPosition = transform.localPosition;
+		startScale = transform.localScale;
+		if (needToDriveIn)
+		{
+			DriveInScaleIn();
+		}
 	}
 
 	/// <summary>
@@ -145,6 +157,11 @@ public class DriveInMenuObjects : MonoBehaviour
 	/// </summary>
 	private void DriveInScaleIn()
 	{
+		Holoville.HOTween.HOTween.To(transform, driveInDuration, new Holoville.HOTween.TweenParms().Prop("localPosition", driveInEndPosition).Delay(driveInDelayTime));
+		if (needToScaleIn)
+		{
+			Holoville.HOTween.HOTween.To(transform, scaleInDuration, new Holoville.HOTween.TweenParms().Prop("localScale", scaleInEndScale).Delay(scaleInDelayTime));
+		}
 	}
 
 	/// <summary>
@@ -152,6 +169,14 @@ public class DriveInMenuObjects : MonoBehaviour
 	/// </summary>
 	public void DriveOutScaleOut()
 	{
+		if (needToDriveOut)
+		{
+			DriveOut();
+		}
+		if (needToScaleOut)
+		{
+			ScaleOut();
+		}
 	}
 
 	/// <summary>
@@ -159,6 +184,7 @@ public class DriveInMenuObjects : MonoBehaviour
 	/// </summary>
 	private void DriveOut()
 	{
+		Holoville.HOTween.HOTween.To(transform, driveOutDuration, new Holoville.HOTween.TweenParms().Prop("localPosition", overrideDriveOutPosition ? driveOutEndPosition : startPosition).Delay(driveOutDelayTime));
 	}
 
 	/// <summary>
@@ -166,6 +192,7 @@ public class DriveInMenuObjects : MonoBehaviour
 	/// </summary>
 	private void ScaleOut()
 	{
+		Holoville.HOTween.HOTween.To(transform, scaleOutDuration, new Holoville.HOTween.TweenParms().Prop("localScale", Vector3.zero).Delay(scaleOutDelayTime));
 	}
 
 	/// <summary>

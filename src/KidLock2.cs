@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Callback for when the parent gate passes or fails.
-/// </summary>
-public delegate void UnlockDelegate();
-
 
 /// <summary>
 /// Parent gate: a random question is answered with digit buttons 1 to 9.

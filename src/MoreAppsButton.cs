@@ -22,6 +22,6 @@ public class MoreAppsButton : MonoBehaviour
 	public Text m_AppName;
 	public Text m_Description;
 	public Image m_Icon;
-	public Button m_Open;
-	public Button m_WatchVideo;
+	public UnityEngine.UI.Button m_Open;
+	public UnityEngine.UI.Button m_WatchVideo;
 }

@@ -10,14 +10,6 @@ using UnityEngine.UI;
 using YoutubeLight;
 using Image = UnityEngine.UI.Image;
 
-public enum SubscribeState {
-    NoInternet,
-    Subscribed,
-    Done,
-    Empty,
-    Sending
-}
-
 /// <summary>
 /// Persistent promotion page shared across scenes; content loads lazily on first OpenStore once
 /// remote config has arrived, then stays built for the rest of the session.
@@ -437,8 +429,8 @@ public class MoreAppsIOS : UniversalServerAdverts<MoreAppsInfo> {
 
     private void HideSubscribeCallbackText() {
         // Hides one child per SubscribeState value by name "Text"+state; adding a value needs a
-        // matching child, and it must stay between NoInternet and Sending.
-        for (int i = (int) SubscribeState.NoInternet; i <= (int) SubscribeState.Sending; i++) {
+        // matching child, and it must stay between NoInternet and Done.
+        for (int i = (int) SubscribeState.NoInternet; i <= (int) SubscribeState.Done; i++) {
             m_SubscribeButton.transform.Find("Text" + ((SubscribeState) i).ToString()).gameObject.SetActive(false);
         }
     }

@@ -226,7 +226,7 @@ public class SideBanner : MonoBehaviour
 
         Debug.Log("create banner");
         //SET BUTTON HANDLER
-        bc.m_Object.transform.Find("Outline/Button").GetComponent<Button>().onClick.AddListener(()=>
+        bc.m_Object.transform.Find("Outline/Button").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(()=>
         {
             OpenStore(bc.m_AppName, bc.m_Applink);
         });

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SetupScene : MonoBehaviour
+{
+	public GameObject m_Window;
+
+	public void Close()
+	{
+		m_Window.SetActive(false);
+	}
+}

@@ -1,0 +1,45 @@
+// Stand-in for the IronSource ad network Unity SDK (rewarded video); not its code.
+using System;
+
+public class IronSource
+{
+	static IronSource agent;
+	public static IronSource Agent { get { return agent ?? (agent = new IronSource()); } }
+
+	public string appKey, userId;
+	public string[] adUnits;
+	public bool consent, paused, initialized;
+
+	public void init(string appKey, params string[] adUnits) { this.appKey = appKey; this.adUnits = adUnits; initialized = true; }
+	public void setConsent(bool consent) { this.consent = consent; }
+	public void setUserId(string userId) { this.userId = userId; }
+	public void onApplicationPause(bool paused) { this.paused = paused; }
+	public bool isRewardedVideoAvailable() { return initialized; }
+
+	public void showRewardedVideo(string placementName)
+	{
+		Console.WriteLine("ad " + placementName);
+		IronSourceEvents.RewardedVideoAdRewarded(new IronSourcePlacement(placementName, "reward", 1));
+	}
+}
+
+public static class IronSourceAdUnits
+{
+	public static string REWARDED_VIDEO = "rewardedvideo";
+}
+
+public static class IronSourceEvents
+{
+	public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
+	internal static void RewardedVideoAdRewarded(IronSourcePlacement placement) { if (onRewardedVideoAdRewardedEvent != null) onRewardedVideoAdRewardedEvent(placement); }
+}
+
+public class IronSourcePlacement
+{
+	string placementName, rewardName;
+	int rewardAmount;
+	public IronSourcePlacement(string placementName, string rewardName, int rewardAmount) { this.placementName = placementName; this.rewardName = rewardName; this.rewardAmount = rewardAmount; }
+	public string getPlacementName() { return placementName; }
+	public string getRewardName() { return rewardName; }
+	public int getRewardAmount() { return rewardAmount; }
+}

@@ -1,0 +1,88 @@
+extern alias server;
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the example's scene afresh, with its own persistent data folder, and reads what the
+/// game prints. Tests that need the replacement server get it on a free loopback port.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	static string serverUrl;
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+	protected readonly string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("UNITY_DATA", data);
+		Environment.SetEnvironmentVariable("UNITY_SERVER", null);
+		Environment.SetEnvironmentVariable("REMOTE_CONFIG", null);
+		Console.SetOut(output);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Engine.Reset();
+	}
+
+	/// <summary>
+	/// Builds the scene as the example does, sends OnLevelWasLoaded and runs the first frame.
+	/// </summary>
+	protected void Start()
+	{
+		Engine.Reset();
+		InitRemoteConfig.m_DataFetched = false;
+		Scene.Build();
+		Engine.LevelLoaded(0);
+		Engine.Frame();
+	}
+
+	protected void Run(params string[] commands)
+	{
+		foreach (string c in commands)
+		{
+			Commands.Run(c);
+		}
+	}
+
+	protected static GameObject Find(string path) => Commands.Find(path);
+
+	/// <summary>
+	/// What the game printed so far; Clear forgets it.
+	/// </summary>
+	protected string Output => output.ToString();
+
+	protected void Clear() => output.GetStringBuilder().Clear();
+
+	/// <summary>
+	/// Points UNITY_SERVER at the replacement server, started once in this process.
+	/// </summary>
+	protected static void UseServer()
+	{
+		if (serverUrl == null)
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			new Thread(() => server::Program.Main(new[] { port.ToString() })) { IsBackground = true }.Start();
+			serverUrl = "http://127.0.0.1:" + port;
+			Thread.Sleep(200);
+		}
+		Environment.SetEnvironmentVariable("UNITY_SERVER", serverUrl);
+	}
+
+	protected static void UseRemoteConfig()
+	{
+		Environment.SetEnvironmentVariable("REMOTE_CONFIG", Path.Combine(AppContext.BaseDirectory, "remoteconfig.json"));
+	}
+}
