@@ -22,19 +22,44 @@ public static class Commands
 			return true;
 		}
 		Console.WriteLine("> " + line.Trim());
-		string rest = a.Length > 2 ? string.Join(" ", a.Skip(2)) : "";
+		// A path may hold spaces: it is the longest run of words after the command that names an object.
+		int next = 1;
+		GameObject obj = null;
+		for (int n = a.Length; n > 1 && obj == null; n--)
+		{
+			obj = TryFind(string.Join(" ", a[1..n]));
+			next = n;
+		}
+		string rest = string.Join(" ", a.Skip(next));
+		if (obj == null && a[0] != "push" && a[0] != "wait" && a[0] != "key" && a[0] != "tree" && a[0] != "quit")
+		{
+			Console.WriteLine("no object " + (a.Length > 1 ? a[1] : ""));
+			return true;
+		}
 		switch (a[0])
 		{
 			case "tap":
-				Vector3 p = ScreenPoint(Find(a[1]));
+				Vector3 p = ScreenPoint(obj);
 				Engine.SetPointer(p, true);
 				Engine.Frame();
 				Engine.SetPointer(p, false);
 				Engine.Frame();
 				break;
 			case "drag":
-				Vector3 from = ScreenPoint(Find(a[1]));
-				Vector3 to = a.Length > 3 ? Camera.main.WorldToScreenPoint(new Vector3(Number(a[2]), Number(a[3]), 0)) : ScreenPoint(Find(a[2]));
+				// The target is an object or a world point x y; a last number after it holds the item there that long.
+				Vector3 from = ScreenPoint(obj);
+				float hold = 0;
+				int last = rest.LastIndexOf(' ');
+				if (TryFind(rest) == null && last > 0 && float.TryParse(rest[(last + 1)..], NumberStyles.Float, CultureInfo.InvariantCulture, out hold) && (TryFind(rest[..last]) != null || rest[..last].Split(' ').Length == 2))
+				{
+					rest = rest[..last];
+				}
+				else
+				{
+					hold = 0;
+				}
+				string[] xy = rest.Split(' ');
+				Vector3 to = TryFind(rest) == null && xy.Length == 2 ? Camera.main.WorldToScreenPoint(new Vector3(Number(xy[0]), Number(xy[1]), 0)) : ScreenPoint(Find(rest));
 				Engine.SetPointer(from, true);
 				Engine.Frame();
 				for (int i = 1; i <= 30; i++)
@@ -42,41 +67,42 @@ public static class Commands
 					Engine.SetPointer(Vector3.Lerp(from, to, i / 30f), true);
 					Engine.Frame();
 				}
+				Engine.Run(hold);
 				Engine.SetPointer(to, false);
 				Engine.Frame();
 				break;
 			case "click":
-				Find(a[1]).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+				obj.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 				Engine.Frame();
 				break;
 			case "type":
-				Find(a[1]).GetComponent<InputField>().text = rest;
+				obj.GetComponent<InputField>().text = rest;
 				break;
 			case "key":
 				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1]));
 				Engine.Frame();
 				break;
 			case "send":
-				GameObject target = Find(a[1]);
-				if (a.Length > 3)
+				string[] call = rest.Split(' ', 2);
+				if (call.Length > 1)
 				{
-					target.SendMessage(a[2], Argument(rest.Substring(rest.IndexOf(' ') + 1)));
+					obj.SendMessage(call[0], Argument(call[1]));
 				}
 				else
 				{
-					target.SendMessage(a[2]);
+					obj.SendMessage(call[0]);
 				}
 				Engine.Frame();
 				break;
 			case "push":
-				FirebaseMessaging.Deliver(new Dictionary<string, string> { { a[1], rest } });
+				FirebaseMessaging.Deliver(new Dictionary<string, string> { { a[1], string.Join(" ", a.Skip(2)) } });
 				Engine.Frame();
 				break;
 			case "wait":
 				Engine.Run(Number(a[1]));
 				break;
 			case "show":
-				Show(Find(a[1]));
+				Show(obj);
 				break;
 			case "tree":
 				foreach (GameObject g in Engine.Objects.Where(g => g && g.transform.parent == null).ToArray())
@@ -98,6 +124,11 @@ public static class Commands
 	/// </summary>
 	public static GameObject Find(string path)
 	{
+		return TryFind(path) ?? throw new ArgumentException("no object " + path);
+	}
+
+	static GameObject TryFind(string path)
+	{
 		string[] parts = path.Split('/', 2);
 		foreach (GameObject g in Engine.Objects)
 		{
@@ -110,7 +141,7 @@ public static class Commands
 				}
 			}
 		}
-		throw new ArgumentException("no object " + path);
+		return null;
 	}
 
 	static Vector3 ScreenPoint(GameObject g)

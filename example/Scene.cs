@@ -204,4 +204,10 @@ public static partial class Scene
 		t.name = Path.GetFileNameWithoutExtension(file);
 		return t;
 	}
+
+	// An inspector field that the class keeps private ([SerializeField]), set as a scene would set it.
+	public static void Field(object target, string name, object value)
+	{
+		target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+	}
 }

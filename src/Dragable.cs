@@ -193,6 +193,15 @@ public class Dragable : MonoBehaviour
 		MoveNested();
 	}
 
+	// Holders also move the item with tweens of their own; what it carries follows.
+	void LateUpdate()
+	{
+		if (!inHand && transform.position != newPos) {
+			newPos = transform.position;
+			MoveNested();
+		}
+	}
+
 	public void SetFloor(Rect floor)
 	{
 		moveArea = floor;

@@ -308,7 +308,7 @@ public class GrownUps : MonoBehaviour
 
     private string GetLanguegeType()
     {
-        return "en";
+        return SmartLocalization.LanguageManager.Instance.GetDeviceCultureIfSupported()?.languageCode ?? "en";
     }
 
     private void Subscribe()

@@ -29,8 +29,5 @@ public class LocalizedTextReplaceNumber : LocalizedText
         {
             m_TextMesh.text = m_TextMesh.text.Replace(m_NumberToReplace.ToString(), m_NewNumber.ToString());
         }
-        
-        // Calls SetDirty by name after 0.1 s.
-        Invoke("SetDirty", .1f);
     }
 }

@@ -43,8 +43,12 @@ namespace Firebase.RemoteConfig
 			foreach (var kv in values) defaults[kv.Key] = Text(kv.Value);
 		}
 
+		// The activated values are kept on the device, so a restart finds them active again.
+		static string ActiveFile { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "RemoteConfig.json"); } }
+
 		public static Task FetchAsync()
 		{
+			if (File.Exists(ActiveFile)) active = JObject.Parse(File.ReadAllText(ActiveFile)).ToObject<Dictionary<string, string>>();
 			string path = Environment.GetEnvironmentVariable("REMOTE_CONFIG");
 			if (!string.IsNullOrEmpty(path) && File.Exists(path))
 			{
@@ -52,7 +56,12 @@ namespace Firebase.RemoteConfig
 				foreach (var p in JObject.Parse(File.ReadAllText(path)).Properties())
 					fetched[p.Name] = p.Value.Type == JTokenType.String ? (string)p.Value : Text(((JValue)p.Value).Value);
 			}
-			return Task.CompletedTask;
+			// A real fetch takes network time: it completes at the end of the frame, after that frame's Start calls.
+			var done = new TaskCompletionSource<bool>();
+			Action end = null;
+			end = () => { UnityEngine.Engine.EndOfFrame -= end; done.SetResult(true); };
+			UnityEngine.Engine.EndOfFrame += end;
+			return done.Task;
 		}
 
 		public static bool ActivateFetched()
@@ -65,6 +74,8 @@ namespace Firebase.RemoteConfig
 				if (!active.TryGetValue(kv.Key, out v) || v != kv.Value) changed = true;
 			}
 			active = new Dictionary<string, string>(fetched);
+			Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+			File.WriteAllText(ActiveFile, JObject.FromObject(active).ToString());
 			return changed;
 		}
 

@@ -30,6 +30,7 @@ namespace UnityEngine
 		public const float FrameTime = 1f / 60f;
 		internal static List<GameObject> objects = new List<GameObject>();
 		public static IEnumerable<GameObject> Objects => objects;
+		public static event Action EndOfFrame; // for the plug-in stand-ins: runs once at the end of each frame
 		internal static List<Component> components = new List<Component>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
@@ -81,6 +82,7 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			objects.RemoveAll(o => o.destroyed);
 			components.RemoveAll(c => c.destroyed);
+			EndOfFrame?.Invoke();
 		}
 
 		public static void Run(float seconds) { int n = (int)Math.Ceiling(seconds / FrameTime - 1e-3); for (int i = 0; i < n; i++) Frame(); }
@@ -94,7 +96,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects) g.destroyed = true;
 			foreach (Component c in components) c.destroyed = true;
 			objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
-			downHit = overHit = null; loading = false;
+			downHit = overHit = null; loading = false; EndOfFrame = null;
 			Time.Reset(); Input.Clear(); AudioSource.Reset();
 		}
 

@@ -1,5 +1,8 @@
 extern alias server;
 using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Firebase.RemoteConfig;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -41,8 +44,14 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		InitRemoteConfig.m_DataFetched = false;
+		// A new process: the remote-config values it activated before are only on disk (in the data folder).
+		typeof(FirebaseRemoteConfig).GetField("active", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Dictionary<string, string>());
+		typeof(FirebaseRemoteConfig).GetField("fetched", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Scene.Build();
 		Engine.LevelLoaded(0);
+		Engine.Frame();
+		// The remote-config fetch ends on a worker thread, as on a device; its values activate in the next frame.
+		SpinWait.SpinUntil(() => InitRemoteConfig.m_DataFetched, 5000);
 		Engine.Frame();
 	}
 
