@@ -118,8 +118,7 @@ namespace Firebase.Messaging
 
 	public class TokenReceivedEventArgs : EventArgs
 	{
-		public string Token { get; private set; }
-		public TokenReceivedEventArgs(string token) { Token = token; }
+		public string Token { get; }
 	}
 
 	public class MessageReceivedEventArgs : EventArgs

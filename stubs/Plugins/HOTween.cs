@@ -1,5 +1,4 @@
 // Stand-in for the HOTween tweening library (Holoville.HOTween); not its code.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -24,12 +23,11 @@ namespace Holoville.HOTween
 	{
 		internal object target, start, end;
 		internal PropertyInfo prop;
-		internal FieldInfo fld;
 		internal float duration, elapsed;
 		internal EaseType ease;
 
-		internal object Value { get { return prop != null ? prop.GetValue(target) : fld.GetValue(target); } set { if (prop != null) prop.SetValue(target, value); else fld.SetValue(target, value); } }
-		internal string Name { get { return prop != null ? prop.Name : fld.Name; } }
+		internal object Value { get { return prop.GetValue(target); } set { prop.SetValue(target, value); } }
+		internal string Name { get { return prop.Name; } }
 
 		internal static float Ease(EaseType ease, float t)
 		{
@@ -41,11 +39,7 @@ namespace Holoville.HOTween
 
 		internal static object Lerp(object a, object b, float t)
 		{
-			if (a is Vector3) return (Vector3)a + ((Vector3)b - (Vector3)a) * t;
-			if (a is Vector2) return (Vector2)a + ((Vector2)b - (Vector2)a) * t;
-			if (a is Color) { Color x = (Color)a, y = (Color)b; return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
-			float f = Convert.ToSingle(a);
-			return Convert.ChangeType(f + (Convert.ToSingle(b) - f) * t, a.GetType());
+			return (Vector3)a + ((Vector3)b - (Vector3)a) * t;
 		}
 	}
 
@@ -56,7 +50,6 @@ namespace Holoville.HOTween
 			const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 			var t = new Tweener { target = target, duration = duration, ease = parms.ease, end = parms.endValue, elapsed = -parms.delay };
 			t.prop = target.GetType().GetProperty(parms.prop, flags);
-			if (t.prop == null) t.fld = target.GetType().GetField(parms.prop, flags);
 			t.start = t.Value;
 			var tweens = HOTweenRunner.Instance.tweens;
 			tweens.RemoveAll(o => o.target == target && o.Name == t.Name);

@@ -6,14 +6,12 @@ public class IronSource
 	static IronSource agent;
 	public static IronSource Agent { get { return agent ?? (agent = new IronSource()); } }
 
-	public string appKey, userId;
-	public string[] adUnits;
-	public bool consent, paused, initialized;
+	public bool initialized;
 
-	public void init(string appKey, params string[] adUnits) { this.appKey = appKey; this.adUnits = adUnits; initialized = true; }
-	public void setConsent(bool consent) { this.consent = consent; }
-	public void setUserId(string userId) { this.userId = userId; }
-	public void onApplicationPause(bool paused) { this.paused = paused; }
+	public void init(string appKey, params string[] adUnits) { initialized = true; }
+	public void setConsent(bool consent) { }
+	public void setUserId(string userId) { }
+	public void onApplicationPause(bool paused) { }
 	public bool isRewardedVideoAvailable() { return initialized; }
 
 	public void showRewardedVideo(string placementName)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
+	public enum Method { Linear, EaseOut, EaseInOut, BounceIn }
 	public delegate void OnFinished();
 
 	public Method method = Method.Linear;
@@ -59,11 +59,9 @@ public abstract class UITweener : MonoBehaviour
 		float t = Mathf.Clamp01(factor);
 		switch (method)
 		{
-			case Method.EaseIn: t = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - t)); break;
 			case Method.EaseOut: t = Mathf.Sin(0.5f * Mathf.PI * t); break;
 			case Method.EaseInOut: t = t - Mathf.Sin(2f * Mathf.PI * t) / (2f * Mathf.PI); break;
 			case Method.BounceIn: t = 1f - Bounce(1f - t); break;
-			case Method.BounceOut: t = Bounce(t); break;
 		}
 		OnUpdate(t, isFinished);
 	}

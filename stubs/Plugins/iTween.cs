@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInOutCubic, easeOutSine, easeOutExpo }
+	public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInOutCubic, easeOutSine, easeOutExpo }
 	enum Kind { Move, Rotate, Scale, Color, Value }
 
 	static readonly List<iTween> tweens = new List<iTween>();
@@ -15,7 +15,7 @@ public class iTween : MonoBehaviour
 	Kind kind;
 	Hashtable args;
 	string tweenName;
-	float time = 1f, delay, waited, elapsed;
+	float time = 1f, elapsed;
 	EaseType ease = EaseType.easeOutExpo;
 	bool started;
 	Vector3[] points;
@@ -58,9 +58,8 @@ public class iTween : MonoBehaviour
 		tween.args = args;
 		tween.tweenName = args["name"] as string;
 		if (args.Contains("time")) tween.time = Convert.ToSingle(args["time"]);
-		if (args.Contains("delay")) tween.delay = Convert.ToSingle(args["delay"]);
 		object e = args["easetype"];
-		if (e != null) tween.ease = e is string ? (EaseType)Enum.Parse(typeof(EaseType), (string)e, true) : (EaseType)e;
+		if (e != null) tween.ease = (EaseType)e;
 		tweens.Add(tween);
 	}
 
@@ -161,7 +160,6 @@ public class iTween : MonoBehaviour
 
 	void Update()
 	{
-		if (waited < delay) { waited += Time.deltaTime; return; }
 		if (!started) { Begin(); started = true; }
 		elapsed += Time.deltaTime;
 		float p = time > 0f ? Mathf.Clamp01(elapsed / time) : 1f;

@@ -6,16 +6,13 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
+	public sealed class WaitForSeconds { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+	public sealed class WaitForEndOfFrame { }
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal bool done, eof, timed;
 		internal int frame;
 		internal double resumeAt;
@@ -23,7 +20,7 @@ namespace UnityEngine
 		internal Coroutine child;
 	}
 
-	internal sealed class Invocation { internal MonoBehaviour owner; internal string method; internal double due; internal float rate; internal int frame; }
+	internal sealed class Invocation { internal MonoBehaviour owner; internal string method; internal double due; internal int frame; }
 
 	public static class Engine
 	{
@@ -35,7 +32,6 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		static List<(Object obj, double due)> pendingDestroy = new List<(Object, double)>();
-		internal static int order;
 		static bool loading;
 		static GameObject downHit, overHit;
 		const double Eps = 1e-5;
@@ -69,9 +65,8 @@ namespace UnityEngine
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (!invokes.Contains(i) || i.frame >= Time.frameCount || Time.timeD + Eps < i.due) continue;
-				if (i.owner.destroyed) { invokes.Remove(i); continue; }
-				if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
-				Send(i.owner, i.method, null, false);
+				invokes.Remove(i);
+				if (!i.owner.destroyed) Send(i.owner, i.method, null, false);
 			}
 			all = components.ToArray();
 			Call(all, "LateUpdate");
@@ -89,7 +84,6 @@ namespace UnityEngine
 		public static void SetPointer(Vector3 screenPos, bool pressed) { Input.pendingPos = screenPos; Input.pendingPressed = pressed; }
 		public static void PressKey(KeyCode key) => Input.pendingKeys.Add(key);
 		public static void LevelLoaded(int level) => Broadcast("OnLevelWasLoaded", level);
-		public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
 		public static void Quit() => Broadcast("OnApplicationQuit", null);
 		public static void Reset()
 		{
@@ -131,7 +125,7 @@ namespace UnityEngine
 			rt.m_Pos = old.m_Pos; rt.m_Rot = old.m_Rot; rt.m_Scale = old.m_Scale; rt.m_Parent = old.m_Parent; rt.children = old.children;
 			foreach (Transform ch in rt.children) ch.m_Parent = rt;
 			if (!(old.m_Parent is null)) old.m_Parent.children[old.m_Parent.children.IndexOf(old)] = rt;
-			rt.go = g; rt.order = old.order; g.tr = rt; g.comps[0] = rt;
+			rt.go = g; g.tr = rt; g.comps[0] = rt;
 			components[components.IndexOf(old)] = rt;
 			old.destroyed = true;
 		}
@@ -165,7 +159,7 @@ namespace UnityEngine
 			try
 			{
 				object r = m.Invoke(c, args);
-				if (coroutine && r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, null);
+				if (coroutine && r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			return true;
@@ -185,11 +179,11 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines and Invoke ----
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!mb.go.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!"); return null; }
-			Coroutine co = new Coroutine { owner = mb, routine = routine, method = method };
+			Coroutine co = new Coroutine { owner = mb, routine = routine };
 			coroutines.Add(co);
 			Step(co);
 			return co;
@@ -209,7 +203,7 @@ namespace UnityEngine
 			else if (y is WaitForEndOfFrame) co.eof = true;
 			else if (y is WWW www) co.www = www;
 			else if (y is Coroutine c) { if (!c.done) co.child = c; }
-			else if (y is IEnumerator e) { Coroutine n = StartCoroutine(co.owner, e, null); if (n != null && !n.done) co.child = n; }
+			else if (y is IEnumerator e) { Coroutine n = StartCoroutine(co.owner, e); if (n != null && !n.done) co.child = n; }
 		}
 		static void Finish(Coroutine co)
 		{
@@ -217,10 +211,10 @@ namespace UnityEngine
 			foreach (Coroutine p in coroutines.ToArray()) if (p.child == co && !p.done) Step(p);
 		}
 		internal static void Stop(Coroutine co) { co.done = true; }
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour mb, string method, float time)
 		{
 			if (FindMethod(mb.GetType(), method, 0) == null) { Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + method + " couldn't be called."); return; }
-			invokes.Add(new Invocation { owner = mb, method = method, due = Time.timeD + time, rate = rate, frame = Time.frameCount });
+			invokes.Add(new Invocation { owner = mb, method = method, due = Time.timeD + time, frame = Time.frameCount });
 		}
 
 		// ---- pointer ----
@@ -275,7 +269,7 @@ namespace UnityEngine
 		}
 
 		// ---- instantiate ----
-		internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3, Quaternion)? at)
+		internal static Object Clone(Object original, Transform parent)
 		{
 			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.go;
@@ -291,10 +285,8 @@ namespace UnityEngine
 				root.name = src.name + "(Clone)";
 				Transform rt = root.tr;
 				rt.m_Parent = null;
-				if (at.HasValue) { rt.m_Pos = at.Value.Item1; rt.m_Rot = at.Value.Item2; rt.SetParent(parent, true); }
-				else if (parent is null) { rt.m_Pos = src.tr.position; rt.m_Rot = src.tr.rotation; }
-				else if (!worldStays) rt.SetParent(parent, false);
-				else { rt.m_Pos = src.tr.position; rt.m_Rot = src.tr.rotation; rt.m_Scale = src.tr.lossyScale; rt.SetParent(parent, true); }
+				if (parent is null) { rt.m_Pos = src.tr.position; rt.m_Rot = src.tr.rotation; }
+				else rt.SetParent(parent, false);
 			}
 			finally { loading = was; }
 			foreach (Object o in made) if (o is Component c) Refresh(c);
@@ -308,7 +300,7 @@ namespace UnityEngine
 			{
 				if (c.destroyed) continue;
 				Component n = (Component)c.CloneRaw();
-				n.awoken = n.started = n.enableSent = false; n.order = ++order;
+				n.awoken = n.started = n.enableSent = false;
 				map[c] = n; made.Add(n); components.Add(n);
 				n.OnCloned();
 			}
@@ -349,51 +341,28 @@ namespace UnityEngine
 	{
 		internal static double timeD, unscaled;
 		public static float time => (float)timeD;
-		public static float timeSinceLevelLoad => (float)timeD;
-		public static float unscaledTime => (float)unscaled;
 		public static float realtimeSinceStartup => (float)unscaled;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float smoothDeltaTime => deltaTime;
-		public static float fixedDeltaTime = Engine.FrameTime;
-		public static float fixedTime => (float)timeD;
-		public static float timeScale = 1f;
 		public static int frameCount { get; private set; }
 		internal static void Advance()
 		{
-			frameCount++; unscaledDeltaTime = Engine.FrameTime; deltaTime = Engine.FrameTime * timeScale;
+			frameCount++; deltaTime = Engine.FrameTime;
 			unscaled = frameCount * (double)Engine.FrameTime; timeD += deltaTime;
 		}
-		internal static void Reset() { timeD = unscaled = 0; deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { timeD = unscaled = 0; deltaTime = 0; frameCount = 0; }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		public static void Log(object message) => Console.WriteLine(message?.ToString() ?? "Null");
-		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => Log(message);
-		public static void LogWarning(object message, Object context) => Log(message);
 		public static void LogError(object message) => Log(message);
-		public static void LogError(object message, Object context) => Log(message);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogWarningFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogErrorFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void LogException(Exception e) { Log(e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e); }
-		public static void LogException(Exception e, Object context) => LogException(e);
-		public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color), float duration = 0f) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c = default(Color), float duration = 0f) { }
-		public static void Assert(bool condition, object message = null) { if (!condition) Log("Assertion failed: " + message); }
-		public static void Break() { }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color = Color.white;
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
 	}
 }

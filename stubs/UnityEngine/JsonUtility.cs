@@ -61,14 +61,6 @@ namespace UnityEngine
 			try { return token.ToObject(type, JsonSerializer.Create(settings)); }
 			catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message); }
 		}
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			if (string.IsNullOrEmpty(json)) return;
-			JToken token = Parse(json);
-			if (token.Type != JTokenType.Object) throw new ArgumentException("JSON must represent an object type.");
-			try { using (JsonReader r = token.CreateReader()) JsonSerializer.Create(settings).Populate(r, objectToOverwrite); }
-			catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message); }
-		}
 		static JToken Parse(string json)
 		{
 			try { using (JsonTextReader r = new JsonTextReader(new System.IO.StringReader(json)) { DateParseHandling = DateParseHandling.None }) return JToken.ReadFrom(r); }

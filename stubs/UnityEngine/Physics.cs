@@ -6,17 +6,14 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public bool isTrigger;
-		public bool usedByEffector;
-		public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
 		public virtual Bounds bounds { get { Bounds b = new Bounds(transform.TransformPoint(offset), Vector3.zero); return b; } }
 		public virtual bool OverlapPoint(Vector2 point) { Bounds b = bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; }
-		internal static Bounds Box(Transform t, Vector3 center, Vector3 size, bool flat)
+		internal static Bounds Box(Transform t, Vector3 center, Vector3 size)
 		{
 			Vector3 e = size * 0.5f;
 			Bounds b = new Bounds(t.TransformPoint(center - e), Vector3.zero);
 			for (int i = 1; i < 8; i++) b.Encapsulate(t.TransformPoint(center + new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z)));
-			if (flat) { Vector3 c = b.center; c.z = t.position.z; b.center = c; Vector3 x = b.extents; x.z = 0; b.extents = x; }
+			Vector3 c = b.center; c.z = t.position.z; b.center = c; Vector3 x = b.extents; x.z = 0; b.extents = x;
 			return b;
 		}
 	}
@@ -24,8 +21,7 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
-		public float edgeRadius;
-		public override Bounds bounds => Box(transform, offset, size, true);
+		public override Bounds bounds => Box(transform, offset, size);
 		public override bool OverlapPoint(Vector2 point)
 		{
 			Vector3 l = transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z)) - (Vector3)offset;
@@ -35,33 +31,14 @@ namespace UnityEngine
 
 	public class CircleCollider2D : Collider2D
 	{
-		public float radius = 0.5f;
-		float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); } }
+		float WorldRadius { get { Vector3 s = transform.lossyScale; return 0.5f * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); } }
 		public override Bounds bounds { get { float r = WorldRadius; return new Bounds(transform.TransformPoint(offset), new Vector3(r * 2, r * 2, 0)); } }
 		public override bool OverlapPoint(Vector2 point) { Vector3 c = transform.TransformPoint(offset); return ((Vector2)c - point).sqrMagnitude <= WorldRadius * WorldRadius; }
 	}
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
-		public bool isTrigger;
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-	}
-
-	public class BoxCollider : Collider
-	{
-		public Vector3 center, size = Vector3.one;
-		public override Bounds bounds => Collider2D.Box(transform, center, size, false);
-	}
-
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
-	public sealed class Rigidbody2D : Component
-	{
-		public Vector2 velocity;
-		public float gravityScale = 1f, mass = 1f, angularVelocity;
-		public bool isKinematic, simulated = true;
-		public RigidbodyType2D bodyType { get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } set { isKinematic = value != RigidbodyType2D.Dynamic; } }
 	}
 
 	public static class Physics2D
@@ -83,7 +60,6 @@ namespace UnityEngine
 			r.Sort((a, b) => a.bounds.min.z.CompareTo(b.bounds.min.z));
 			return r.ToArray();
 		}
-		public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB) { Collider2D[] a = OverlapAreaAll(pointA, pointB); return a.Length > 0 ? a[0] : null; }
 		static bool Live(Component c) => !c.destroyed && c.go.activeInHierarchy && c.go.layer != 2;
 
 		internal static GameObject Pick(Vector3 world)
@@ -94,7 +70,7 @@ namespace UnityEngine
 				if (!Live(c)) continue;
 				Bounds b;
 				if (c is Collider2D k) { if (!k.enabled || !k.OverlapPoint(world)) continue; b = k.bounds; }
-				else if (c is Collider d) { b = d.bounds; if (!d.enabled || world.x < b.min.x || world.x > b.max.x || world.y < b.min.y || world.y > b.max.y) continue; }
+				else if (c is Collider d) { b = d.bounds; if (world.x < b.min.x || world.x > b.max.x || world.y < b.min.y || world.y > b.max.y) continue; }
 				else continue;
 				if (b.min.z < z) { z = b.min.z; best = c.go; }
 			}

@@ -16,7 +16,7 @@ namespace UnityEngine.Purchasing
 		public static void Initialize(string[] productIds)
 		{
 			foreach (string id in productIds)
-				s_Products[id] = new Product(new ProductDefinition(id, ProductType.NonConsumable), new ProductMetadata("$0.99", id, id, "USD", 0.99m));
+				s_Products[id] = new Product(new ProductDefinition(id), new ProductMetadata("$0.99"));
 		}
 
 		public static Product GetProduct(string id)

@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		StringBuilder sb = new StringBuilder();
 		public void AddField(string fieldName, string value) { if (sb.Length > 0) sb.Append('&'); sb.Append(WebUtility.UrlEncode(fieldName)).Append('=').Append(WebUtility.UrlEncode(value ?? "")); }
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 		public byte[] data => Encoding.UTF8.GetBytes(sb.ToString());
 		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
 	}
@@ -26,11 +25,9 @@ namespace UnityEngine
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
 		public readonly string url;
-		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -55,10 +52,6 @@ namespace UnityEngine
 				using (HttpResponseMessage res = await client.SendAsync(req, cancel.Token))
 				{
 					m_Bytes = await res.Content.ReadAsByteArrayAsync();
-					Dictionary<string, string> rh = new Dictionary<string, string> { { "STATUS", "HTTP/1.1 " + (int)res.StatusCode + " " + res.ReasonPhrase } };
-					foreach (var h in res.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					foreach (var h in res.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					responseHeaders = rh;
 					if (!res.IsSuccessStatusCode) m_Error = (int)res.StatusCode + " " + res.ReasonPhrase;
 				}
 			}
@@ -67,17 +60,11 @@ namespace UnityEngine
 
 		internal void Wait() { try { task.Wait(TimeSpan.FromSeconds(40)); } catch (Exception) { } }
 		public bool isDone => task.IsCompleted;
-		public float progress => isDone ? 1f : 0f;
-		public float uploadProgress => isDone ? 1f : 0f;
-		public int bytesDownloaded => isDone ? m_Bytes.Length : 0;
 		public string error => isDone ? m_Error : null;
 		public byte[] bytes => isDone ? m_Bytes : new byte[0];
 		public string text => isDone ? Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF') : "";
 		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); LoadImageIntoTexture(t); return t; } }
-		public Texture2D textureNonReadable => texture;
 		public void LoadImageIntoTexture(Texture2D tex) { if (isDone) tex.LoadImage(m_Bytes); }
 		public void Dispose() { if (!task.IsCompleted) cancel.Cancel(); }
-		public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
-		public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
 	}
 }

@@ -38,7 +38,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// Builds the scene as the example does, sends OnLevelWasLoaded and runs the first frame.
+	/// Builds the scene as the example does, sends OnLevelWasLoaded and runs frames until the remote config is in.
 	/// </summary>
 	protected void Start()
 	{

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Threading;
-using Firebase.RemoteConfig;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,18 +17,6 @@ public class GrownUpsTests : GameTest
 	const string Form = Slide + "Subscribe/";
 	const string More = "UI/MoreApps/UI/Panel";
 	const string Apps = More + "/Scroll View/Content/";
-
-	// Starts as a new process would (the activated remote config only on disk), then waits in real time for the
-	// remote-config fetch, which ends on a worker thread.
-	void Boot()
-	{
-		typeof(FirebaseRemoteConfig).GetField("active", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Dictionary<string, string>());
-		Start();
-		for (int i = 0; i < 500 && !InitRemoteConfig.m_DataFetched; i++)
-		{
-			Thread.Sleep(10);
-		}
-	}
 
 	// Answers the parent gate's question with its digit buttons.
 	void Answer()
@@ -61,7 +46,7 @@ public class GrownUpsTests : GameTest
 			foreach (string[] c in new[] { new[] { "de-DE", "Für Eltern", "grownups_de" }, new[] { "fr-FR", "For grown-ups", "grownups_en" } })
 			{
 				CultureInfo.CurrentUICulture = new CultureInfo(c[0]);
-				Boot();
+				Start();
 				Run("wait 1", "tap world/GrownupsButton");
 				Assert.False(Find(Page).activeSelf);
 				Assert.False(Scene.playButton.isActive);
@@ -96,7 +81,7 @@ public class GrownUpsTests : GameTest
 	public void SubscribeShowsTheServersAnswer()
 	{
 		UseServer();
-		Boot();
+		Start();
 		Run("wait 1", "tap world/GrownupsButton");
 		Answer();
 		string button = Form + "ButtonSubscribe";
@@ -118,7 +103,7 @@ public class GrownUpsTests : GameTest
 	{
 		UseServer();
 		UseRemoteConfig();
-		Boot();
+		Start();
 		Run("wait 1");
 		Assert.NotEqual("moreapps_icon", Find("UI/MoreAppsIcon/Icon").GetComponent<SpriteRenderer>().sprite.name);
 		Run("tap world/MoreAppsButton");
@@ -156,7 +141,7 @@ public class GrownUpsTests : GameTest
 	public void MailchimpAnswersByTheServersReply()
 	{
 		UseServer();
-		Boot();
+		Start();
 		string a = Address();
 		bool? got = null;
 		foreach (var c in new[] { (a, true), (a, false), ("no-address", false) })
@@ -178,7 +163,7 @@ public class GrownUpsTests : GameTest
 	[Fact]
 	public void FailedRequestIsRetriedThenFailsAndTheAddressIsSentAtNextStart()
 	{
-		Boot();
+		Start();
 		string a = Address(), b = Address();
 		bool? got = null;
 		Scene.mailChimp.AddEmail(a, r => got = r);
@@ -196,7 +181,7 @@ public class GrownUpsTests : GameTest
 		Assert.True(got);
 		Assert.Equal(1, Count(Output, "Retry : subscribe " + b));
 
-		Boot();
+		Start();
 		Run("wait 1");
 		Assert.DoesNotContain(a, PlayerPrefs.GetString("MailChimpInfo"));
 		Scene.mailChimp.AddEmail(a, r => got = r);
@@ -222,7 +207,7 @@ public class GrownUpsTests : GameTest
 			{
 				Environment.SetEnvironmentVariable("UNITY_SERVER", null);
 			}
-			Boot();
+			Start();
 			Clear();
 			Run("wait 1", "tap world/MoreAppsButton", "wait 2");
 			string cached = step.Item1;
