@@ -151,6 +151,19 @@ public static partial class Scene
 		return c;
 	}
 
+	// A draggable item with its collider about its position, id, tags and drop sound.
+	public static Dragable Item(GameObject parent, string name, float x, float y, float w, float h, string id, params ItemTag[] tags)
+	{
+		GameObject go = Obj(name, parent, x, y);
+		Render(go, name);
+		go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+		Dragable d = go.AddComponent<Dragable>();
+		d.id = id;
+		d.tags = tags;
+		d.dropSound = Clip("drop");
+		return d;
+	}
+
 	public static Sprite Sprite(string name)
 	{
 		Sprite s = UnityEngine.Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));

@@ -11,13 +11,13 @@ public static partial class Scene
 		girl = BuildCharacter("girl", 5.8f);
 		boy = BuildCharacter("boy", 7.3f);
 		// Items on the floor, left of the characters; ids as HeadArea's and BodyArea's tables name them.
-		CharItem("food", 0.3f, 0.4f, 0.4f, "apple", ItemTag.food).color = new Color(1, 0.2f, 0.1f);
-		CharItem("hat", 0.8f, 0.5f, 0.3f, "hat", ItemTag.small);
-		CharItem("juice", 1.3f, 0.3f, 0.4f, "juice", ItemTag.juice);
-		CharItem("sponge", 1.8f, 0.4f, 0.3f, "sponge", ItemTag.simple);
-		CharItem("hairdryer", 2.3f, 0.45f, 0.4f, "fenas", ItemTag.simple);
-		CharItem("shampoo", 2.8f, 0.3f, 0.45f, "shampo", ItemTag.simple);
-		CharItem("wateringpot", 3.3f, 0.45f, 0.4f, "waterpot", ItemTag.simple);
+		Item(house, "food", 0.3f, -5.5f, 0.4f, 0.4f, "apple", ItemTag.food).color = new Color(1, 0.2f, 0.1f);
+		Item(house, "hat", 0.8f, -5.5f, 0.5f, 0.3f, "hat", ItemTag.small);
+		Item(house, "juice", 1.3f, -5.5f, 0.3f, 0.4f, "juice", ItemTag.juice);
+		Item(house, "sponge", 1.8f, -5.5f, 0.4f, 0.3f, "sponge", ItemTag.simple);
+		Item(house, "hairdryer", 2.3f, -5.5f, 0.45f, 0.4f, "fenas", ItemTag.simple);
+		Item(house, "shampoo", 2.8f, -5.5f, 0.3f, 0.45f, "shampo", ItemTag.simple);
+		Item(house, "wateringpot", 3.3f, -5.5f, 0.45f, 0.4f, "waterpot", ItemTag.simple);
 		// The bed, in front of what stands on the floor, takes one character at a time.
 		GameObject b = Obj("bed", house, 9, -5.2f, -0.75f);
 		Render(b, "bed");
@@ -102,17 +102,5 @@ public static partial class Scene
 		box.acceptTags = new[] { tag };
 		box.maxItems = 1;
 		box.inwardBox = new Rect(-w / 2, -h / 2, w, 0);
-	}
-
-	static Dragable CharItem(string name, float x, float w, float h, string id, ItemTag tag)
-	{
-		GameObject go = Obj(name, house, x, -5.5f);
-		Render(go, name);
-		go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
-		Dragable d = go.AddComponent<Dragable>();
-		d.id = id;
-		d.tags = new[] { tag };
-		d.dropSound = Clip("drop");
-		return d;
 	}
 }

@@ -9,12 +9,12 @@ public static partial class Scene
 		// Living room, Floors[2]: items stand on the floor strip; the shelf lines its items up left to right.
 		GameObject living = Obj("living", house);
 		float y = Floors[2].yMin + 0.5f;
-		HouseItem(living, "car", 1.5f, y, "car", ItemTag.small);
-		HouseItem(living, "teddy", 2.5f, y, "teddy", ItemTag.small);
-		HouseItem(living, "picture", 6, y, "picture", ItemTag.simple);
-		HouseItem(living, "picture2", 7.5f, y, "picture", ItemTag.simple);
-		HouseItem(living, "ball", 10, y, "ball", ItemTag.small);
-		HouseItem(living, "lamp", 12, y, "lamp", ItemTag.furniture);
+		Item(living, "car", 1.5f, y, 0.6f, 0.6f, "car", ItemTag.small);
+		Item(living, "teddy", 2.5f, y, 0.6f, 0.6f, "teddy", ItemTag.small);
+		Item(living, "picture", 6, y, 0.6f, 0.6f, "picture", ItemTag.simple);
+		Item(living, "picture2", 7.5f, y, 0.6f, 0.6f, "picture", ItemTag.simple);
+		Item(living, "ball", 10, y, 0.6f, 0.6f, "ball", ItemTag.small);
+		Item(living, "lamp", 12, y, 0.6f, 0.6f, "lamp", ItemTag.furniture);
 		Box shelf = HouseBox(living, "shelf", 3, Floors[2].yMin + 3, new Vector2(3, 1.2f), new Rect(-1.4f, 0, 2.8f, 0.1f), ItemTag.small);
 		shelf.maxItems = 3;
 		shelf.ornizeByX = true;
@@ -41,7 +41,7 @@ public static partial class Scene
 		music._animation.AddClip(music.animation_clip, "piano_play");
 
 		// The book: stands on the floor, opens while held.
-		Book book = HouseItem(living, "book", 13.5f, y, "book", ItemTag.small).gameObject.AddComponent<Book>();
+		Book book = Item(living, "book", 13.5f, y, 0.6f, 0.6f, "book", ItemTag.small).gameObject.AddComponent<Book>();
 		book.standing = Render(Obj("standing", book.gameObject), "book_standing");
 		book.open = Render(Obj("open", book.gameObject), "book_open");
 		book.BookInHand = Clip("book_open");
@@ -77,7 +77,7 @@ public static partial class Scene
 		button.AddComponent<WasherButton>().lw = washer;
 		washer.particle = HouseParticles(washerGo, "bubbles");
 		washer.particleStars = HouseParticles(washerGo, "stars");
-		Towel towel = HouseItem(laundry, "towel", 8, Floors[1].yMin + 0.5f, "towel", ItemTag.small).gameObject.AddComponent<Towel>();
+		Towel towel = Item(laundry, "towel", 8, Floors[1].yMin + 0.5f, 0.6f, 0.6f, "towel", ItemTag.small).gameObject.AddComponent<Towel>();
 		towel.m_CleanSprite = Sprite("towel_clean");
 		GameObject fan = Obj("fan", laundry, 12, Floors[1].yMin + 3.5f);
 		Render(fan, "fan");
@@ -107,19 +107,6 @@ public static partial class Scene
 			Source(b, Clip("elevator_button"));
 			b.AddComponent<ElevatorButton>().goUp = i == 0;
 		}
-	}
-
-	// A draggable item with its collider (0.6 square about its position), id, tags and drop sound.
-	static Dragable HouseItem(GameObject parent, string name, float x, float y, string id, params ItemTag[] tags)
-	{
-		GameObject go = Obj(name, parent, x, y);
-		Render(go, name);
-		go.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
-		Dragable d = go.AddComponent<Dragable>();
-		d.id = id;
-		d.tags = tags;
-		d.dropSound = Clip("drop");
-		return d;
 	}
 
 	// A holder box whose collider (the drop zone) rises from its position.

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -100,8 +99,7 @@ public static partial class Scene
 		banner.AddComponent<UnityEngine.UI.Button>();
 		UIButton(banner, "Close", null);
 		banner.SetActive(false);
-		const BindingFlags priv = BindingFlags.NonPublic | BindingFlags.Instance;
-		typeof(CustomPushNotificationOpen).GetField("m_Info", priv).SetValue(pushOpen, app);
-		typeof(CustomPushNotificationOpen).GetField("m_Banner", priv).SetValue(pushOpen, banner.GetComponent<RectTransform>());
+		Field(pushOpen, "m_Info", app);
+		Field(pushOpen, "m_Banner", banner.GetComponent<RectTransform>());
 	}
 }

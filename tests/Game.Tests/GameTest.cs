@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -64,6 +65,42 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static GameObject Find(string path) => Commands.Find(path);
+
+	protected static string Text(string path) => Find(path).GetComponent<Text>().text;
+
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " got " + actual);
+	}
+
+	/// <summary>
+	/// The answer to the question the parent gate shows.
+	/// </summary>
+	protected static string GateAnswer()
+	{
+		KidLock2 g = Scene.kidLock2;
+		return g.m_Answers[Array.IndexOf(g.m_Questions, Text("UI/ParentGate/KidLock2/Panel/QuestionText"))];
+	}
+
+	/// <summary>
+	/// Answers the parent gate with its digit buttons.
+	/// </summary>
+	protected void AnswerGate()
+	{
+		foreach (char d in GateAnswer())
+		{
+			Run("click UI/ParentGate/KidLock2/Panel/" + d);
+		}
+	}
+
+	/// <summary>
+	/// The answer to the question the kid lock shows.
+	/// </summary>
+	protected static string LockAnswer()
+	{
+		KidLock k = Scene.kidLock;
+		return k.correctAnswers[Array.IndexOf(k.questions, k.question.text)].ToString();
+	}
 
 	/// <summary>
 	/// What the game printed so far; Clear forgets it.

@@ -18,20 +18,7 @@ public class GrownUpsTests : GameTest
 	const string More = "UI/MoreApps/UI/Panel";
 	const string Apps = More + "/Scroll View/Content/";
 
-	// Answers the parent gate's question with its digit buttons.
-	void Answer()
-	{
-		KidLock2 g = Scene.kidLock2;
-		string q = Find("UI/ParentGate/KidLock2/Panel/QuestionText").GetComponent<Text>().text;
-		foreach (char d in g.m_Answers[Array.IndexOf(g.m_Questions, q)])
-		{
-			Run("click UI/ParentGate/KidLock2/Panel/" + d);
-		}
-	}
-
 	static string Shown(string button) => string.Join(",", Array.FindAll(Enum.GetNames(typeof(SubscribeState)), s => Find(button + "/Text" + s).activeSelf));
-
-	static string Text(string path) => Find(path).GetComponent<Text>().text;
 
 	static string Address() => "parent" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@home.example";
 
@@ -50,7 +37,7 @@ public class GrownUpsTests : GameTest
 				Run("wait 1", "tap world/GrownupsButton");
 				Assert.False(Find(Page).activeSelf);
 				Assert.False(Scene.playButton.isActive);
-				Answer();
+				AnswerGate();
 				Run("wait 1");
 				Assert.Equal(Vector2.zero, ((RectTransform)Find(Page).transform).anchoredPosition);
 				Assert.Equal(c[1], Text(Page + "/Title"));
@@ -66,7 +53,7 @@ public class GrownUpsTests : GameTest
 			Assert.False(Find(Page).activeSelf);
 
 			Run("click UI/GrownUpsButton");
-			Answer();
+			AnswerGate();
 			Run("wait 1", "click " + Page + "/Back", "wait 1");
 			Assert.Contains("analytics GrownUps_Open Instagram=False Facebook=False Subscribe=False", Output);
 			Assert.False(Find(Page).activeSelf);
@@ -83,7 +70,7 @@ public class GrownUpsTests : GameTest
 		UseServer();
 		Start();
 		Run("wait 1", "tap world/GrownupsButton");
-		Answer();
+		AnswerGate();
 		string button = Form + "ButtonSubscribe";
 		Run("wait 1", "type " + Form + "InputSubscribe parent@", "click " + button);
 		Assert.Equal("BadEmail", Shown(button));
@@ -127,7 +114,7 @@ public class GrownUpsTests : GameTest
 			Clear();
 			Run("click " + Apps + link[0]);
 			Assert.DoesNotContain("OpenURL", Output);
-			Answer();
+			AnswerGate();
 			Assert.Contains("OpenURL " + link[1], Output);
 		}
 		Run("click " + Apps + "Grid/Color Train/Video", "wait 1");
@@ -155,7 +142,7 @@ public class GrownUpsTests : GameTest
 
 		// The more-apps form subscribes after the gate and reads the reply the same way.
 		Run("tap world/MoreAppsButton", "type " + Apps + "Footer/Subscribe/InputSubscribe " + Address(), "click " + Apps + "Footer/Subscribe/ButtonSubscribe");
-		Answer();
+		AnswerGate();
 		Run("wait 1");
 		Assert.Equal("Done", Shown(Apps + "Footer/Subscribe/ButtonSubscribe"));
 	}

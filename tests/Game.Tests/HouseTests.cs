@@ -13,11 +13,6 @@ public class HouseTests : GameTest
 
 	static float Bottom(Dragable d) => d.transform.position.y + d.bottom;
 
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " got " + actual);
-	}
-
 	// The depth band of an item standing where it is, as SortUtil computes it.
 	static int Band(Dragable d) => Mathf.FloorToInt(-(Bottom(d) - 3) * 8);
 

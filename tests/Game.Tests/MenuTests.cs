@@ -10,11 +10,6 @@ public class MenuTests : GameTest
 {
 	const string Gate = "UI/ParentGate/KidLock2/Panel/";
 
-	static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " got " + actual);
-	}
-
 	static Button2 Menu(string name) => Find("world/Menu/" + name).GetComponent<Button2>();
 
 	static bool GroupPressable() => Array.TrueForAll(new[] { "Play", "Replay", "Shop", "Web" }, n => Menu(n).pressable);
@@ -26,17 +21,11 @@ public class MenuTests : GameTest
 		KidLock k = Scene.kidLock;
 		Assert.True(k.gameObject.activeSelf);
 		Near(k.endPosition, k.transform.position);
-		digits = digits ?? k.correctAnswers[Array.IndexOf(k.questions, k.question.text)].ToString();
+		digits = digits ?? LockAnswer();
 		foreach (char d in digits)
 		{
 			Run("click UI/KidLock/Digits/" + d);
 		}
-	}
-
-	string GateAnswer()
-	{
-		KidLock2 g = Scene.kidLock2;
-		return g.m_Answers[Array.IndexOf(g.m_Questions, Find(Gate + "QuestionText").GetComponent<Text>().text)];
 	}
 
 	[Fact]

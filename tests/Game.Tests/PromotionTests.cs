@@ -37,27 +37,16 @@ public class PromotionTests : GameTest
 
 	static bool Active(string path) => Find(path).activeInHierarchy;
 
-	static string Text(string path) => Find(path).GetComponent<Text>().text;
-
 	void AdWithLock()
 	{
 		Run("tap UI/AdsButton");
 		KidLock k = Scene.kidLock;
 		Assert.True(k.gameObject.activeSelf);
-		foreach (char d in k.correctAnswers[Array.IndexOf(k.questions, k.question.text)].ToString())
+		foreach (char d in LockAnswer())
 		{
 			Run("click UI/KidLock/Digits/" + d);
 		}
 		Run("wait 0.5");
-	}
-
-	void AnswerGate()
-	{
-		KidLock2 g = Scene.kidLock2;
-		foreach (char d in g.m_Answers[Array.IndexOf(g.m_Questions, Text("UI/ParentGate/KidLock2/Panel/QuestionText"))])
-		{
-			Run("click UI/ParentGate/KidLock2/Panel/" + d);
-		}
 	}
 
 	int Count(string s) => System.Text.RegularExpressions.Regex.Matches(Output, s).Count;

@@ -6,8 +6,6 @@ using Xunit;
 
 public class SmallPartsTests : GameTest
 {
-	static string Text(string path) => Find(path).GetComponent<Text>().text;
-
 	static T Get<T>(string path) => Find(path).GetComponent<T>();
 
 	// Job 27: texts by key in the device language; testLanguage and a language change update the SmartLocalization text.
