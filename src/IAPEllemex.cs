@@ -6,7 +6,7 @@ using UnityEngine.Purchasing;
 /// The in-app purchases: loads the products from the store and buys them; receipts are kept in
 /// PlayerPrefs too, since on some devices the store's own receipt is missing.
 /// </summary>
-public class IAPEllemex : MonoBehaviour
+public class IAPEllemex : MonoBehaviour, IStoreListener
 {
 	public static IAPEllemex instance;
 	public string[] m_ProductIds = new string[] { "unlock.all.floors", "unlock.floor.1", "unlock.floor.3", "unlock.floor.4" };
@@ -14,30 +14,52 @@ public class IAPEllemex : MonoBehaviour
 	public event Action<Product, string> onPurchaseFailed;
 	public event Action<Product, string> onPurchaseResult;
 
+	IStoreController m_Controller;
+
 	void Awake()
 	{
 		instance = this;
-		Store.Initialize(m_ProductIds);
+		ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+		foreach (string id in m_ProductIds)
+		{
+			builder.AddProduct(id, ProductType.NonConsumable);
+		}
+		UnityPurchasing.Initialize(this, builder);
+	}
+
+	public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+	{
+		m_Controller = controller;
+	}
+
+	public void OnInitializeFailed(InitializationFailureReason error)
+	{
 	}
 
 	public Product GetProduct(string id)
 	{
-		return Store.GetProduct(id);
+		return m_Controller == null ? null : m_Controller.products.WithID(id);
 	}
 
 	public void InitiatePurchase(string id)
 	{
-		Product product = Store.GetProduct(id);
-		if (product != null && Store.Purchase(product))
+		m_Controller.InitiatePurchase(GetProduct(id));
+	}
+
+	public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
+	{
+		if (onPurchaseResult != null)
 		{
-			if (onPurchaseResult != null)
-			{
-				onPurchaseResult(product, "purchased");
-			}
+			onPurchaseResult(e.purchasedProduct, "purchased");
 		}
-		else if (onPurchaseFailed != null)
+		return PurchaseProcessingResult.Complete;
+	}
+
+	public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
+	{
+		if (onPurchaseFailed != null)
 		{
-			onPurchaseFailed(product, product == null ? "unavailable" : "unpaid");
+			onPurchaseFailed(product, reason.ToString());
 		}
 	}
 

@@ -279,7 +279,7 @@ public class PromotionTests : GameTest
 		Start();
 		Assert.Equal("$0.99", Text("house/FloorLock0/BuyButton/Price"));
 		Run("tap house/FloorLock0/BuyButton", "wait 0.2");
-		Assert.Contains("Button_OnRelease> unlock.floor.1", Output);
+		Assert.Contains("purchase unlock.floor.1 PaymentDeclined", Output);
 		Assert.True(Active("house/FloorLock0"));
 		Assert.Equal(0, PlayerPrefs.GetInt("receipt_unlock.floor.1"));
 	}
