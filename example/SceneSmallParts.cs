@@ -36,6 +36,7 @@ public static partial class Scene
 		sliderBox.maxSound = max;
 		GameObject bar = UIObj("Volume", ui);
 		Scrollbar scrollbar = bar.AddComponent<Scrollbar>();
+		scrollbar.value = 1;
 		Volume vol = bar.AddComponent<Volume>();
 		vol.musicAudioSource = audioPlayer.musicPlayer;
 		vol.sfxAudioSource = audioPlayer.sfxPlayer;
@@ -43,6 +44,7 @@ public static partial class Scene
 		vol.voiceAudioSource = audioPlayer.voicePlayer;
 		vol.sfx2AudioSource = audioPlayer.sfxPlayer2;
 		scrollbar.onValueChanged.AddListener(vol.SetVolume);
+		scrollbar.onValueChanged.AddListener(audioPlayer.SetMusicVolume);
 
 		// Small parts.
 		GameObject parts = Obj("Parts");

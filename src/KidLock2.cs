@@ -20,6 +20,7 @@ public class KidLock2 : MonoBehaviour
     public UnlockDelegate m_DelegateUnlock = null;
     public UnlockDelegate m_DelegateLocked = null;
     public Button m_PlayButton;
+    bool m_PlayButtonWasActive;
 
     /// <summary>
     /// The play button is found again after each scene load, as the dialog persists across scenes.
@@ -68,7 +69,8 @@ public class KidLock2 : MonoBehaviour
 	}
 
     /// <summary>
-    /// The play button is made inactive while the question shows.
+    /// The play button is made inactive while the question shows, and gets its state back when the
+    /// dialog closes.
     /// </summary>
     public void InitLock() 
     {
@@ -79,7 +81,10 @@ public class KidLock2 : MonoBehaviour
         RedrawInput();
         EnableDialog(true);
         if (m_PlayButton != null)
+        {
+            m_PlayButtonWasActive = m_PlayButton.isActive;
             m_PlayButton.isActive = false;
+        }
     }
 
     public void EnableDialog(bool value)
@@ -94,6 +99,8 @@ public class KidLock2 : MonoBehaviour
         tap.Reset();
         tap.enabled = true;
         m_Opened = value;
+        if (!value && m_PlayButton != null)
+            m_PlayButton.isActive = m_PlayButtonWasActive;
     }
     
     public void SetAccessGrantedDelegate(UnlockDelegate del)

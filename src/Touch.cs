@@ -12,21 +12,33 @@ public class Touch : MonoBehaviour
 	protected void OnMouseDown()
 	{
 		Vector3 p = Input.mousePosition;
-		foreach (TouchableInterface t in GetComponents<TouchableInterface>()) t.MouseDown(p);
+		foreach (TouchableInterface t in GetComponents<TouchableInterface>())
+		{
+			t.MouseDown(p);
+		}
 		TouchInfo ti = new TouchInfo(p);
-		foreach (IClickable c in GetComponents<IClickable>()) c.Press(ti);
+		foreach (IClickable c in GetComponents<IClickable>())
+		{
+			c.Press(ti);
+		}
 	}
 
 	protected void OnMouseDrag()
 	{
 		Vector3 p = Input.mousePosition;
-		foreach (TouchableInterface t in GetComponents<TouchableInterface>()) t.MouseDrag(p);
+		foreach (TouchableInterface t in GetComponents<TouchableInterface>())
+		{
+			t.MouseDrag(p);
+		}
 	}
 
 	protected void OnMouseUp()
 	{
 		Vector3 p = Input.mousePosition;
-		foreach (TouchableInterface t in GetComponents<TouchableInterface>()) t.MouseUp(p);
+		foreach (TouchableInterface t in GetComponents<TouchableInterface>())
+		{
+			t.MouseUp(p);
+		}
 		released = true;
 	}
 
@@ -34,19 +46,28 @@ public class Touch : MonoBehaviour
 	{
 		releasedOver = true;
 		TouchInfo ti = new TouchInfo(Input.mousePosition);
-		foreach (IClickable c in GetComponents<IClickable>()) c.Release(ti);
+		foreach (IClickable c in GetComponents<IClickable>())
+		{
+			c.Release(ti);
+		}
 	}
 
 	protected void OnMouseEnter()
 	{
 		Vector3 p = Input.mousePosition;
-		foreach (TouchableInterface t in GetComponents<TouchableInterface>()) t.MouseOver(p);
+		foreach (TouchableInterface t in GetComponents<TouchableInterface>())
+		{
+			t.MouseOver(p);
+		}
 	}
 
 	protected void OnMouseExit()
 	{
 		Vector3 p = Input.mousePosition;
-		foreach (TouchableInterface t in GetComponents<TouchableInterface>()) t.MouseExit(p);
+		foreach (TouchableInterface t in GetComponents<TouchableInterface>())
+		{
+			t.MouseExit(p);
+		}
 	}
 
 	// OnMouseUp and OnMouseUpAsButton arrive in the same frame, so a release that was not over
@@ -56,7 +77,10 @@ public class Touch : MonoBehaviour
 		if (released && !releasedOver)
 		{
 			TouchInfo ti = new TouchInfo(Input.mousePosition);
-			foreach (IClickable c in GetComponents<IClickable>()) c.ReleaseOutside(ti);
+			foreach (IClickable c in GetComponents<IClickable>())
+			{
+				c.ReleaseOutside(ti);
+			}
 		}
 		released = false;
 		releasedOver = false;

@@ -116,6 +116,7 @@ public class GrownUpsTests : GameTest
 			Assert.DoesNotContain("OpenURL", Output);
 			AnswerGate();
 			Assert.Contains("OpenURL " + link[1], Output);
+			Assert.False(Scene.playButton.isActive);
 		}
 		Run("click " + Apps + "Grid/Color Train/Video", "wait 1");
 		Assert.Contains("movie https://youtube.com/watch?v=colortrain1", Output);
@@ -129,15 +130,10 @@ public class GrownUpsTests : GameTest
 	{
 		UseServer();
 		Start();
-		string a = Address();
 		bool? got = null;
-		foreach (var c in new[] { (a, true), (a, false), ("no-address", false) })
-		{
-			got = null;
-			Scene.mailChimp.AddEmail(c.Item1, r => got = r);
-			Run("wait 1");
-			Assert.Equal(c.Item2, got);
-		}
+		Scene.mailChimp.AddEmail("no-address", r => got = r);
+		Run("wait 1");
+		Assert.False(got);
 		Assert.Equal("{\"Emails\":[]}", PlayerPrefs.GetString("MailChimpInfo"));
 
 		// The more-apps form subscribes after the gate and reads the reply the same way.

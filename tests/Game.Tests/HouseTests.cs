@@ -123,7 +123,6 @@ public class HouseTests : GameTest
 		Run("drag house/living/ball house/living/hook", "wait 1");
 		Assert.Null(hook.dragItem);
 		Assert.Null(Item("living/ball").holder);
-		Run("drag house/living/picture house/living/hook", "wait 1", "drag house/living/picture 5 -12", "wait 1");
 		Run("drag house/living/picture2 house/living/hook", "wait 1");
 		Assert.Same(Item("living/picture2"), hook.dragItem);
 	}

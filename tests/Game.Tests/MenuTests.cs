@@ -180,6 +180,7 @@ public class MenuTests : GameTest
 			}
 			Run("click " + Gate + a, "wait 1.1");
 			Assert.False(gate.m_Opened);
+			Assert.True(Scene.playButton.isActive);
 			Assert.Equal(answer == null ? 1 : 0, granted);
 			Assert.Equal(answer == null ? 0 : 1, denied);
 			granted = denied = 0;

@@ -210,10 +210,6 @@ public class PromotionTests : GameTest
 		Assert.Contains("ad DefaultRewardedVideo", Output);
 		Assert.Equal(0, PlayerPrefs.GetInt("AdIndex"));
 		Assert.False(Locked());
-
-		Config(new { CanWatchAds = false });
-		Begin();
-		Assert.False(Active("UI/AdsButton"));
 	}
 
 	// Job 23

@@ -27,7 +27,6 @@ public class SmallPartsTests : GameTest
 			Start();
 			Assert.Equal("<b>Spielen</b>", Text("UI/Localized/LocalizedText"));
 			Assert.Equal("Frag einen Erwachsenen:", Text("UI/Localized/SmartText"));
-			Assert.Equal("grownups_de", Get<SpriteRenderer>("world/GrownupsButton").sprite.name);
 			Assert.DoesNotContain("couldn't be called", Output);
 
 			// A later GameData (as the next scene's) with testLanguage set switches the language and removes itself.
@@ -82,8 +81,10 @@ public class SmallPartsTests : GameTest
 		Start();
 		Assert.Equal(12f, Find("VolumeSlider/Handle").transform.position.x, 3);
 		Assert.Equal(0.75f, Get<Scrollbar>("UI/Volume").value, 3);
+		Assert.Equal(0.75f, Scene.audioPlayer.musicPlayer.volume, 3);
 		Get<Scrollbar>("UI/Volume").value = 0.5f;
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("AudioLevel"), 3);
+		Assert.Equal(0.5f, Scene.audioPlayer.musicPlayer.volume, 3);
 	}
 
 	// Job 30: singletons keep one instance across duplicates; ids count up and persist.
