@@ -68,6 +68,7 @@ public static partial class Scene
 		audioPlayer.sfxLoopingPlayer2 = Source(Obj("SfxLoop2", systems));
 		audioPlayer.sfxPlayer = Source(Obj("Sfx", systems));
 		audioPlayer.sfxPlayer2 = Source(Obj("Sfx2", systems));
+		Field(audioPlayer, "defaultMusic", Clip("music", 60));
 		systems.AddComponent<InitRemoteConfig>();
 		systems.AddComponent<GameData>();
 
@@ -218,9 +219,15 @@ public static partial class Scene
 		return t;
 	}
 
-	// An inspector field that the class keeps private ([SerializeField]), set as a scene would set it.
+	// An inspector field that the class keeps private ([SerializeField]), set as a scene would set it; as in Unity,
+	// a private field without [SerializeField] is not one.
 	public static void Field(object target, string name, object value)
 	{
-		target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+		System.Reflection.FieldInfo f = target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+		if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
+		{
+			throw new ArgumentException(name + " is not an inspector field");
+		}
+		f.SetValue(target, value);
 	}
 }

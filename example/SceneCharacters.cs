@@ -48,7 +48,7 @@ public static partial class Scene
 		GameObject m = Obj("mouth", face, 0, -0.35f);
 		m.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.3f);
 		Mouth mouth = m.AddComponent<Mouth>();
-		mouth.mouthSprite = Render(Obj("sprite", m), "mouth_neutral");
+		mouth.mouthSprite = Render(Obj("sprite", m, 0, 0.05f), "mouth_neutral");
 		mouth.mouthNeutralSprite = mouth.mouthSprite.sprite;
 		mouth.mouthEatingSprite = Sprite("mouth_eating");
 		mouth.mouthOpenSprite = Sprite("mouth_open");

@@ -147,7 +147,7 @@ public class AdsController : MonoBehaviour
         {
             TimeSpan time = DateTime.Now - m_TimeWatched;
             time = new TimeSpan(0, m_UnlockedWithAdsTime, 0) - time;
-            m_Timer.text = time.Minutes.ToString("00") + ":" + time.Seconds.ToString("00");
+            m_Timer.text = ((int)time.TotalMinutes).ToString("00") + ":" + time.Seconds.ToString("00");
         }
     }
 

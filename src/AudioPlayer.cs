@@ -19,7 +19,7 @@ public class AudioPlayer : MonoBehaviour
 	/// </summary>
 	public static AudioPlayer instance = null;
 
-	private AudioClip defaultMusic;
+	[SerializeField] private AudioClip defaultMusic;
 	private float primaryMusicVolume = 1f;
 
 	public bool needToAutoPlayMusic = true;

@@ -72,6 +72,9 @@ public class Bed : MonoBehaviour, IHolder
 
     public void SetActive(bool active)
     {
-        characterInBed.charakter.SetActive(active);
+        if (characterInBed)
+        {
+            characterInBed.charakter.SetActive(active);
+        }
     }
 }

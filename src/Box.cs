@@ -410,7 +410,7 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 			if (_cx < 0) {
 				p.x += _cx;
 			}
-			if(dragable.bounds.width >= inwardBox.width){
+			if(dragable.bounds.height >= inwardBox.width){
 				p.x = transform.position.x + inwardBox.center.x;
 			}
 			p.y =transform.position.y + inwardBox.center.y + dragable.bounds.xMax;

@@ -119,6 +119,7 @@ public class CrossPromoteVideo : UniversalServerAdverts<CrossPromoteDataFinal>
         else if (m_Instance != this)
         {
             Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(gameObject);
@@ -189,6 +190,8 @@ public class CrossPromoteVideo : UniversalServerAdverts<CrossPromoteDataFinal>
                         component.m_Background = loadedBackgrounds[i];
                         m_Components.Add(component);
                     }
+                    // The saved index may come from a longer earlier list.
+                    m_CrossPromoAdIndex = m_CrossPromoAdIndex % m_Components.Count;
                     m_AdsReady = true;
                 }
             }

@@ -104,7 +104,7 @@ public class CustomPushNotificationOpen : UniversalServerAdverts<PushNotificatio
         string m_RemoteConfigVersion = FirebaseRemoteConfig.GetValue("PushNotificationVesion").StringValue;
         // Unlike MoreAppsIOS, loading starts as soon as config arrives, so the banner is ready
         // before any push.
-        bool m_UseLocal = GetCachedVersion() == m_RemoteConfigVersion && !newRemoteConfigValues;
+        bool m_UseLocal = GetCachedVersion() == m_RemoteConfigVersion && !newRemoteConfigValues && PlayerPrefs.HasKey(m_PrefsKey);
 
         if (m_UseLocal) {
             LoadFromPersistentIfPossible();
@@ -142,7 +142,7 @@ public class CustomPushNotificationOpen : UniversalServerAdverts<PushNotificatio
                 m_BannerImage = LoadPersistentImage(persistentPath + "PushBanner.png");
                 if (m_BannerImage != null) {
                     // Covers a push that arrived before the image was loaded.
-                    if (m_OpenWhenReady) {
+                    if (m_OpenWhenReady && !m_Closed) {
                         InitBanner();
                         m_Banner.gameObject.SetActive(true);
                     }

@@ -120,6 +120,7 @@ public class GrownUps : MonoBehaviour
         if (m_Button == null)
             return;
 
+        m_Button.GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
         m_Button.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
             {
                 // The panel opens only once the kid lock reports access granted.

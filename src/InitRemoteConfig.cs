@@ -36,8 +36,10 @@ public class InitRemoteConfig : MonoBehaviour
             // Returns whether new fetched values became active; subscribers use this to discard
             // their caches.
             bool isNewDataAvailable = FirebaseRemoteConfig.ActivateFetched();
-            // Throws if nothing subscribed, because the delegate would be null.
-            m_OnDataFetched(isNewDataAvailable);
+            if (m_OnDataFetched != null)
+            {
+                m_OnDataFetched(isNewDataAvailable);
+            }
             m_OnDataFetched = null;
             enabled = false;
         }

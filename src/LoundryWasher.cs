@@ -90,6 +90,7 @@ public class LoundryWasher : MonoBehaviour {
     {
         thisAnimation.wrapMode = WrapMode.Once;
         doors.active = true;
+        isOn = false;
         thisAudio.Stop();
 
         var em = particle.emission;

@@ -118,7 +118,7 @@ public class MoreAppsIOS : UniversalServerAdverts<MoreAppsInfo> {
         string m_RemoteConfigVersion = FirebaseRemoteConfig.GetValue("MoreAppsVersion").StringValue;
         // Cache is reused only when the stored version equals the remote one and the fetch
         // produced no newly activated values; any new activation forces a fresh download.
-        m_UseLocal = GetCachedVersion() == m_RemoteConfigVersion && !newRemoteConfigValues;
+        m_UseLocal = GetCachedVersion() == m_RemoteConfigVersion && !newRemoteConfigValues && PlayerPrefs.HasKey(m_PrefsKey);
 
         if (m_RequestedLoading) {
             StartLoading(m_UseLocal);
@@ -293,7 +293,7 @@ public class MoreAppsIOS : UniversalServerAdverts<MoreAppsInfo> {
             // granted callback.
             KidLock2._Instance.SetAccessGrantedDelegate(() => {
                 FirebaseAnalytics.LogEvent("MoreApps_Click",
-                    new Parameter("ClickURL", this.name));
+                    new Parameter("ClickURL", ClickUrl));
                 Debug.Log(ClickUrl);
                 Application.OpenURL(ClickUrl);
             });

@@ -78,9 +78,9 @@ public class MoreAppsIcon : UniversalServerAdverts<MoreAppsInfo>
     protected virtual void Init(bool newRemoteConfigValues)
     {
         var serverAppVersion = FirebaseRemoteConfig.GetValue("MoreAppsIconVersion").StringValue;
-        // The cache counts only if the stored version equals the remote one and the fetch brought
-        // no new values; the "0" default forces a first download.
-        bool cacheUpToDate = (GetCachedVersion()) == serverAppVersion && !newRemoteConfigValues;
+        // The cache counts only if it is stored, the stored version equals the remote one and the
+        // fetch brought no new values.
+        bool cacheUpToDate = (GetCachedVersion()) == serverAppVersion && !newRemoteConfigValues && PlayerPrefs.HasKey(m_PrefsKey);
 
         //If files were cached in persistent memory load them, if not download them from url
         if (cacheUpToDate)

@@ -376,6 +376,7 @@ public class Mouth : MonoBehaviour, IHolder
     void Start()
     {
         mouthSprite.sprite = mouthNeutralSprite;
+        mouthDefPos = mouthSprite.transform.localPosition;
         headBox = transform.parent.Find("head").GetComponent<Box>();
         headBox.OnItemDroped += HeadBox_OnItemDroped;
         if (transform.parent.Find("nek"))

@@ -27,10 +27,11 @@ public class SA_IdFactory {
 		}
 	}
 
+	private static System.Random random = new System.Random();
+
 	public static string RandomString {
 		get {
 			const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
-			var random = new System.Random();
 			var result = new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
 
 			return result;

@@ -65,7 +65,6 @@ public abstract class SA_Singleton<T> : MonoBehaviour where T: MonoBehaviour {
 
 	protected virtual void OnDestroy() {
 		_instance = null;
-		applicationIsQuitting = true;
 	}
 
 

@@ -194,8 +194,13 @@ public class SideBanner : MonoBehaviour
 
     private void CreateBanner(BannerComponents bc)
     {
-        // The first screenshot sets the size of every screenshot cell, so a banner with no
-        // screenshots fails here.
+        // The first screenshot sets the size of every screenshot cell, so a banner whose icon or
+        // screenshots could not be had is left out.
+        if (bc.m_Icon == null || bc.m_ScreenShots.Count == 0)
+        {
+            m_Components.Remove(bc);
+            return;
+        }
         Vector2 textSize = new Vector2(bc.m_ScreenShots[0].width, bc.m_ScreenShots[0].height);
         bc.m_Object = Instantiate(m_BannerReference, m_Layout);
 
@@ -310,6 +315,7 @@ public class SideBanner : MonoBehaviour
             m_JSONData = www.text;
             m_BannerInfo = JsonHelper.getJsonArray<BannerInfo>(www.text);
         }
+        www.Dispose();
     }
 
     private IEnumerator DownloadAndSaveImage(string url, BannerComponents bc, bool icon)
@@ -337,6 +343,7 @@ public class SideBanner : MonoBehaviour
                 bc.m_ScreenShots.Add(image);
             }
         }
+        www.Dispose();
     }
 
     private void LoadLocalImage(BannerComponents bc, bool icon)

@@ -26,9 +26,9 @@ public class SideBannerButton : MonoBehaviour {
             if(icon == null)
             {
                 Debug.Log("Icon null");
-                // A missing icon stops sign creation, and the collider and background are then
-                // never set up.
-                return;
+                // A banner without an icon gets no sign.
+                Destroy(sign);
+                continue;
             }
             sign.transform.Find("Icon").GetComponent<SpriteRenderer>().sprite = Sprite.Create(icon, new Rect(0f, 0f, icon.width, icon.height), new Vector2(0.5f, 0.5f));
             sign.transform.Find("AppName").GetComponent<TextMesh>().text = m_Banner.m_Components[i].m_AppName;

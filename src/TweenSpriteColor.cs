@@ -45,9 +45,9 @@ public class TweenSpriteColor : UITweener
 		color = Color.Lerp (from, to, factor);
 	}
 
-	static public TweenTextColor Begin (GameObject go, float duration, Color color)
+	static public TweenSpriteColor Begin (GameObject go, float duration, Color color)
     {
-		TweenTextColor comp = UITweener.Begin<TweenTextColor>(go, duration);
+		TweenSpriteColor comp = UITweener.Begin<TweenSpriteColor>(go, duration);
 		comp.from = comp.color;
 		comp.to = color;
 

@@ -47,11 +47,11 @@ public class TweenTextNumber : UITweener
 		Number = Mathf.Lerp(from, to, factor);
 	}
 
-	static public TweenTextColor Begin (GameObject go, float duration, Color color)
+	static public TweenTextNumber Begin (GameObject go, float duration, float number)
     {
-		TweenTextColor comp = UITweener.Begin<TweenTextColor>(go, duration);
-		comp.from = comp.color;
-		comp.to = color;
+		TweenTextNumber comp = UITweener.Begin<TweenTextNumber>(go, duration);
+		comp.from = comp.Number;
+		comp.to = number;
 
         if (duration <= 0f)
         {

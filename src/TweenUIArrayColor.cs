@@ -22,7 +22,7 @@ public class TweenUIArrayColor : UITweener
 	{
 			get
 			{
-				if (mImage.Length>0) return mImage[0].color;
+				if (mImage.Length>0 && mImage[0] != null) return mImage[0].color;
                 return Color.black;
 			}
 			set
@@ -41,9 +41,9 @@ public class TweenUIArrayColor : UITweener
 		color = Color.Lerp (from, to, factor);
 	}
 
-	static public TweenTextColor Begin (GameObject go, float duration, Color color)
+	static public TweenUIArrayColor Begin (GameObject go, float duration, Color color)
     {
-		TweenTextColor comp = UITweener.Begin<TweenTextColor>(go, duration);
+		TweenUIArrayColor comp = UITweener.Begin<TweenUIArrayColor>(go, duration);
 		comp.from = comp.color;
 		comp.to = color;
 

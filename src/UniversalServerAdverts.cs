@@ -30,12 +30,13 @@ public class UniversalServerAdverts <T> : UniversalServerNegotiator
         Texture2D t = null;
         try
         {
-            Texture2D tex = new Texture2D(2,2, TextureFormat.DXT5, false);
             if (File.Exists(path))
             {
+                Texture2D tex = new Texture2D(2,2, TextureFormat.DXT5, false);
                 byte[] imgBytes = File.ReadAllBytes(path);
                 if (!tex.LoadImage(imgBytes))
                 {
+                    Destroy(tex);
                     throw new Exception("Cant load image " + path);
                 }
                 tex.EncodeToPNG();
@@ -111,6 +112,8 @@ public class UniversalServerAdverts <T> : UniversalServerNegotiator
                         {
                             Debug.Log("Saving textures problem "+this);
                             saveOk = false;
+                            m_JsonRequest = null;
+                            m_PngRequests = null;
                         }
                         if (saveOk)
                         {

@@ -14,8 +14,8 @@ public class Volume : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		scrollbar = gameObject.GetComponent<UnityEngine.UI.Scrollbar>();
-		// Starts at 0.6 when no level has been saved.
-		scrollbar.value = PlayerPrefs.GetFloat("AudioLevel",0.6f);
+		// Starts at 1, as VolumeSlider does, when no level has been saved.
+		scrollbar.value = PlayerPrefs.GetFloat("AudioLevel",1.0f);
 	}
 
 	public void SetVolume(float newVolume)

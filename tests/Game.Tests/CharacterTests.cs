@@ -152,6 +152,7 @@ public class CharacterTests : GameTest
 		Assert.Equal("mouth_smile", MouthSprite);
 		Run("wait 1");
 		Assert.Equal("mouth_neutral", MouthSprite);
+		Near(new Vector3(0, 0.05f, 0), Find(Face + "mouth/sprite").transform.localPosition);
 		Run("drag house/girl 3 -4", "wait 1");
 		Assert.Equal(3, hat.transform.position.x, 3);
 		Assert.Same(head, hat.holder);
@@ -190,6 +191,8 @@ public class CharacterTests : GameTest
 		Start();
 		Dragable girl = Find("house/girl").GetComponent<Dragable>();
 		EyeCovers eyes = Find(Face + "lids").GetComponent<EyeCovers>();
+		Run("send house/bed SetActive false");
+		Assert.DoesNotContain("Exception", Output);
 		Run("drag house/girl house/bed", "wait 1");
 		Assert.Same(girl, Scene.bed.characterInBed);
 		Assert.Equal(270, girl.transform.eulerAngles.z, 1);

@@ -57,6 +57,7 @@ public class GrownUpsTests : GameTest
 			Run("wait 1", "click " + Page + "/Back", "wait 1");
 			Assert.Contains("analytics GrownUps_Open Instagram=False Facebook=False Subscribe=False", Output);
 			Assert.False(Find(Page).activeSelf);
+			Assert.True(Scene.playButton.isActive);
 		}
 		finally
 		{
@@ -136,11 +137,15 @@ public class GrownUpsTests : GameTest
 		Assert.False(got);
 		Assert.Equal("{\"Emails\":[]}", PlayerPrefs.GetString("MailChimpInfo"));
 
-		// The more-apps form subscribes after the gate and reads the reply the same way.
-		Run("tap world/MoreAppsButton", "type " + Apps + "Footer/Subscribe/InputSubscribe " + Address(), "click " + Apps + "Footer/Subscribe/ButtonSubscribe");
+		// The more-apps form subscribes after the gate and reads the reply the same way; a bad address's text goes.
+		string form = Apps + "Footer/Subscribe/";
+		Run("tap world/MoreAppsButton", "type " + form + "InputSubscribe parent@", "click " + form + "ButtonSubscribe");
+		AnswerGate();
+		Assert.Equal("BadEmail", Shown(form + "ButtonSubscribe"));
+		Run("type " + form + "InputSubscribe " + Address(), "click " + form + "ButtonSubscribe");
 		AnswerGate();
 		Run("wait 1");
-		Assert.Equal("Done", Shown(Apps + "Footer/Subscribe/ButtonSubscribe"));
+		Assert.Equal("Done", Shown(form + "ButtonSubscribe"));
 	}
 
 	[Fact]

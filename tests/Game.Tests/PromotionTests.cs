@@ -106,6 +106,23 @@ public class PromotionTests : GameTest
 		Assert.Contains("LOADING LOCAL SIDE BANNERS", Output);
 		Assert.DoesNotContain("DOWNLOADING", Output);
 		Assert.Equal(2, Scene.sideBanner.m_Components.Count(c => c.m_Icon != null && c.m_ScreenShots.Count == 2));
+
+		// A banner without its screenshots or its icon is left out; the others are built and get their signs.
+		string dir = Path.Combine(data, "SideBanner", "1");
+		foreach (string[] gone in new[] { new[] { "Color Train0", "Color Train1" }, new[] { "Tiny Farm" } })
+		{
+			foreach (string f in gone)
+			{
+				File.Move(Path.Combine(dir, f + ".png"), Path.Combine(dir, f));
+			}
+			Begin();
+			Assert.Equal(new[] { gone.Length > 1 ? "Tiny Farm" : "Color Train" }, Find("house/AdSign").GetComponentsInChildren<TextMesh>().Select(t => t.text));
+			Assert.True(Active("house/AdSign/Background"));
+			foreach (string f in gone)
+			{
+				File.Move(Path.Combine(dir, f), Path.Combine(dir, f + ".png"));
+			}
+		}
 	}
 
 	class Saver : SideBanner
@@ -243,6 +260,20 @@ public class PromotionTests : GameTest
 		Assert.False(Active("UI/CrossPromoteVideo/Panel") || Locked());
 		AdWithLock();
 		Assert.Contains("movie https://youtube.com/watch?v=tinyfarm01", Output);
+
+		// A saved turn past the end of the list starts again from its front.
+		PlayerPrefs.SetInt("CrossPromoAdIndex", 5);
+		Begin();
+		Clear();
+		AdWithLock();
+		Assert.Contains("movie https://youtube.com/watch?v=colortrain1", Output);
+
+		// Images that cannot be saved end that download, once.
+		Config(new { CanWatchAds = true, CrossPromoteVersion = 8 });
+		File.WriteAllText(Path.Combine(data, "CrossPromo", "8"), "");
+		Clear();
+		Begin();
+		Assert.Equal(1, Count("Saving textures problem"));
 	}
 
 	// Job 24: a push that came before the banner was loaded opens it when ready.
@@ -324,5 +355,16 @@ public class PromotionTests : GameTest
 			Assert.Equal(download, Output.Contains("DOWNLOADING SIDE BANNERS"));
 			Assert.NotEqual(download, Output.Contains("LOADING LOCAL SIDE BANNERS"));
 		}
+
+		// The scene loaded again: its remote-config object, with no subscriber left, finishes; a second
+		// cross-promo object goes without subscribing.
+		InitRemoteConfig again = new GameObject("Systems").AddComponent<InitRemoteConfig>();
+		Run("wait 0.1");
+		Assert.False(again.enabled);
+		Assert.DoesNotContain("NullReferenceException", Output);
+		GameObject copy = UnityEngine.Object.Instantiate(Find("UI/CrossPromoteVideo"), Find("UI").transform);
+		Assert.Null(InitRemoteConfig.m_OnDataFetched);
+		Run("wait 0.1");
+		Assert.False(copy);
 	}
 }

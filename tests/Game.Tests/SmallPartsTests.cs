@@ -85,6 +85,8 @@ public class SmallPartsTests : GameTest
 		Get<Scrollbar>("UI/Volume").value = 0.5f;
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("AudioLevel"), 3);
 		Assert.Equal(0.5f, Scene.audioPlayer.musicPlayer.volume, 3);
+		Run("send Systems PlayDefaultMusic");
+		Assert.Contains("sound music (Music)", Output);
 	}
 
 	// Job 30: singletons keep one instance across duplicates; ids count up and persist.
@@ -102,6 +104,9 @@ public class SmallPartsTests : GameTest
 		Assert.False(saver);
 		Assert.True(Find("HouseSaver"));
 		Assert.Equal(Get<ReferrerManager>("Parts/Referrer"), ReferrerManager.m_Instance);
+		Object.Destroy(maker.gameObject);
+		Run("wait 0.1");
+		Assert.True(SA_ScreenShotMaker.Instance);
 
 		Assert.Equal(new[] { 1, 2, 3 }, new[] { SA_IdFactory.NextId, SA_IdFactory.NextId, SA_IdFactory.NextId });
 		Start();
@@ -144,5 +149,16 @@ public class SmallPartsTests : GameTest
 		Assert.Equal(90f, Find("Parts/Tweens/Rotation").transform.eulerAngles.z, 2);
 		Assert.Equal("100%", Text("Parts/Tweens/Number"));
 		Assert.Equal(new Color(1, 0, 0, 1), Get<SpriteRenderer>("Parts/Tweens/SpriteColor").color);
+
+		// The static Begin helpers start their own kind of tween.
+		GameObject array = new GameObject("ArrayColor");
+		Image image = new GameObject("Image").AddComponent<Image>();
+		array.AddComponent<TweenUIArrayColor>().mImage = new[] { image };
+		TweenUIArrayColor.Begin(array, 0, Color.cyan);
+		TweenSpriteColor.Begin(Find("Parts/Tweens/SpriteColor"), 0, Color.cyan);
+		TweenTextNumber.Begin(Find("Parts/Tweens/Number"), 0, 7);
+		Assert.Equal(Color.cyan, image.color);
+		Assert.Equal(Color.cyan, Get<SpriteRenderer>("Parts/Tweens/SpriteColor").color);
+		Assert.Equal("7%", Text("Parts/Tweens/Number"));
 	}
 }
