@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-// Builds, in code, the one scene that holds every job, with the inspector fields and onClick wired as a scene
+// Builds, in code, the one scene that holds the whole game, with the inspector fields and onClick wired as a scene
 // would wire them. Each part of the game adds its objects in its own file (partial methods below); no art:
 // sprites and clips are named blank placeholders.
 public static partial class Scene

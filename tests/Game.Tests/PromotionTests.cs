@@ -53,7 +53,6 @@ public class PromotionTests : GameTest
 
 	static bool Locked() => Active("house/FloorLock0") && Active("house/FloorLock1");
 
-	// Job 21
 	[Fact]
 	public void SideBannersShowRotateOpenAndHide()
 	{
@@ -148,7 +147,6 @@ public class PromotionTests : GameTest
 		Assert.Contains("Invalid banner file name ../1evil.png", Output);
 	}
 
-	// Job 22
 	[Fact]
 	public void RewardedAdUnlocksTheFloorsWithATimer()
 	{
@@ -229,7 +227,6 @@ public class PromotionTests : GameTest
 		Assert.False(Locked());
 	}
 
-	// Job 23
 	[Fact]
 	public void CrossPromoVideoShowsTheAppAndIsCached()
 	{
@@ -276,7 +273,7 @@ public class PromotionTests : GameTest
 		Assert.Equal(1, Count("Saving textures problem"));
 	}
 
-	// Job 24: a push that came before the banner was loaded opens it when ready.
+	// A push that came before the banner was loaded opens it when ready.
 	[Fact]
 	public void PushBannerOpensClicksAndClosesForGood()
 	{
@@ -299,7 +296,6 @@ public class PromotionTests : GameTest
 		Assert.False(banner.gameObject.activeInHierarchy);
 	}
 
-	// Job 25
 	[Fact]
 	public void BuyButtonShowsThePriceAndTheUnpaidStoreRefuses()
 	{
@@ -333,7 +329,7 @@ public class PromotionTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("receipt_unlock.floor.3"));
 	}
 
-	// Job 26: defaults apply offline; fetched values activate, and every subscriber runs once with the new-data flag.
+	// Defaults apply offline; fetched values activate, and every subscriber runs once with the new-data flag.
 	[Fact]
 	public void RemoteConfigDefaultsThenFetchedValues()
 	{

@@ -8,7 +8,7 @@ public class SmallPartsTests : GameTest
 {
 	static T Get<T>(string path) => Find(path).GetComponent<T>();
 
-	// Job 27: texts by key in the device language; testLanguage and a language change update the SmartLocalization text.
+	// Texts by key in the device language; testLanguage and a language change update the SmartLocalization text.
 	[Fact]
 	public void TextsFollowTheDeviceLanguage()
 	{
@@ -48,7 +48,7 @@ public class SmallPartsTests : GameTest
 		}
 	}
 
-	// Job 27: 20 in the text becomes the remote unlock time once fetched values are active.
+	// 20 in the text becomes the remote unlock time once fetched values are active.
 	[Fact]
 	public void UnlockTimeComesFromRemoteConfig()
 	{
@@ -60,7 +60,7 @@ public class SmallPartsTests : GameTest
 		Assert.Matches("for 30 minutes|für 30 Minuten", Text("UI/Localized/ReplaceNumber"));
 	}
 
-	// Job 28: the handle follows the drag within its track, music volume follows, the level is saved and restored.
+	// The handle follows the drag within its track, music volume follows, the level is saved and restored.
 	[Fact]
 	public void VolumeSliderSetsAndKeepsTheLevel()
 	{
@@ -89,7 +89,7 @@ public class SmallPartsTests : GameTest
 		Assert.Contains("sound music (Music)", Output);
 	}
 
-	// Job 30: singletons keep one instance across duplicates; ids count up and persist.
+	// Singletons keep one instance across duplicates; ids count up and persist.
 	[Fact]
 	public void SingletonsKeepOneInstance()
 	{
@@ -113,7 +113,7 @@ public class SmallPartsTests : GameTest
 		Assert.Equal(4, SA_IdFactory.NextId);
 	}
 
-	// Job 30: the public calls open their URLs, print, and tweens reach their end values.
+	// The public calls open their URLs, print, and tweens reach their end values.
 	[Fact]
 	public void SmallPartsDoWhatTheirCodeSays()
 	{
