@@ -106,8 +106,7 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 	/// </summary>
 	public bool Add (Dragable dragable, Vector3 destinationPoint)
 	{
-		bool compareTag = TagUtil.check(acceptTags, dragable.tags);
-		if (!compareTag) {
+		if (!TagUtil.check(acceptTags, dragable.tags)) {
 			return false;
 		}
 		if (list.Count >= maxItems) {
@@ -121,10 +120,10 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 		if (changeParent) {
 			dragable.transform.parent = transform;
 		}
-		float added = Mathf.Abs(destinationPoint.y - dragable.transform.position.y);
+		float dropHeight = Mathf.Abs(destinationPoint.y - dragable.transform.position.y);
 		// Time grows with the square root of the vertical drop. A 4 unit drop gives 2/6 = 0.33 s,
 		// and a 1 unit drop gives 0.17 s, which is raised to 0.3 below.
-		float time = Mathf.Sqrt (added) / 6;
+		float time = Mathf.Sqrt (dropHeight) / 6;
 
 		itemDestinationRotation = destinationRotation;
 		// Turns the item -90 degrees when box and item both carry rotateVertical, or when a shelf
@@ -165,9 +164,7 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 			dropSpot.y = (destinationPoint.y + depth) - dragable.bottom;
 			dropSpot.z = destinationPoint.z - 0.001f;
 			time = (dragable.transform.position - dropSpot) .magnitude;
-			Vector3 dif = destinationPoint - dropSpot;
-			
-			time += dif.magnitude;
+			time += (destinationPoint - dropSpot).magnitude;
 			time = Mathf.Sqrt (time) / 6;
 			
 		} else {
@@ -217,11 +214,11 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 		return true;
 	}
 	
-	public void Remove (Dragable itemsTrf)
+	public void Remove (Dragable drg)
 	{
-		list.Remove (itemsTrf.transform);
+		list.Remove (drg.transform);
 		if (OnItemRemoved != null) {
-			OnItemRemoved (itemsTrf);
+			OnItemRemoved (drg);
 		}
 	}
 	
@@ -310,14 +307,14 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 		// bounds.extents.y is half the height, so this is the fraction (0 to 1) of the drop zone
 		// height. With a zone 2 high and the item bottom 0.5 above its base, 0.25 of an inwardBox
 		// 4 high gives 1.
-		float qq = (cDest.y + dragable.bottom - dropZone.bounds.min.y) / (dropZone.bounds.extents.y) / 2;
-		qq *= inwardBox.height;
+		float heightInBox = (cDest.y + dragable.bottom - dropZone.bounds.min.y) / (dropZone.bounds.extents.y) / 2;
+		heightInBox *= inwardBox.height;
 		
-		float _extends = transform.position.y + inwardBox.y + qq;
-		p.y = _extends - dragable.bottom;
+		float bottomY = transform.position.y + inwardBox.y + heightInBox;
+		p.y = bottomY - dragable.bottom;
 		
 		
-		Vector3 temp = dragable.transform.position;
+		Vector3 originalPosition = dragable.transform.position;
 		// The item is placed here for a moment so the sort uses its landing height. It is restored
 		// below.
 		dragable.transform.position = p;
@@ -328,25 +325,25 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 			for (int i = 0; i < count - 1; i++) {
 				for (int j = i+1; j < count; j++) {
 					
-					Transform tmra = list [i];
-					Transform tmrb = list [j];
+					Transform itemA = list [i];
+					Transform itemB = list [j];
 					
-					Dragable ddra = tmra.GetComponent<Dragable> ();
-					Dragable ddrb = tmrb.GetComponent<Dragable> ();
+					Dragable dragableA = itemA.GetComponent<Dragable> ();
+					Dragable dragableB = itemB.GetComponent<Dragable> ();
 					
 					// Higher bottoms come first, so lower items get smaller z and draw in front.
 					// With ornizeByX, items are ordered left to right.
 					if (!ornizeByX) {
-						if (tmra.position.y + ddra.bottom < tmrb.position.y + ddrb.bottom) {
-							list [i] = tmrb;
-							list [j] = tmra;
+						if (itemA.position.y + dragableA.bottom < itemB.position.y + dragableB.bottom) {
+							list [i] = itemB;
+							list [j] = itemA;
 							
 						} 
 
 					} else {
-						if (tmra.position.x > tmrb.position.x) {
-							list[i] = tmrb;
-							list[j] = tmra;
+						if (itemA.position.x > itemB.position.x) {
+							list[i] = itemB;
+							list[j] = itemA;
 						}
 						
 					}
@@ -372,23 +369,23 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 
 		p.z = dragable.transform.position.z;
 
-		dragable.transform.position = temp;
-		dragable.newPos = temp;
+		dragable.transform.position = originalPosition;
+		dragable.newPos = originalPosition;
 		
 		// Shifts x to keep the bounds inside inwardBox, or centers the item if it is too wide. The
 		// rotated branch uses the y bounds, since the item is turned.
 		if (!rotate) {
 			
-			float _cx = inwardBox.xMin + transform.position.x - dragable.bounds.xMin - dragable.transform.position.x;
+			float shiftX = inwardBox.xMin + transform.position.x - dragable.bounds.xMin - dragable.transform.position.x;
 			
-			if (_cx > 0) {
-				p.x += _cx;
+			if (shiftX > 0) {
+				p.x += shiftX;
 			}
 			
-			_cx = inwardBox.xMax + transform.position.x - dragable.bounds.xMax - dragable.transform.position.x;
+			shiftX = inwardBox.xMax + transform.position.x - dragable.bounds.xMax - dragable.transform.position.x;
 			
-			if (_cx < 0) {
-				p.x += _cx;
+			if (shiftX < 0) {
+				p.x += shiftX;
 			}
 
 			if(dragable.bounds.width >= inwardBox.width){
@@ -399,16 +396,16 @@ public class Box: MonoBehaviour, IMoveable, IHolder
 		} else {
 
 			
-			float _cx = inwardBox.xMin + transform.position.x - dragable.bounds.yMin - dragable.transform.position.x;
+			float shiftX = inwardBox.xMin + transform.position.x - dragable.bounds.yMin - dragable.transform.position.x;
 			
-			if (_cx > 0) {
-				p.x += _cx;
+			if (shiftX > 0) {
+				p.x += shiftX;
 			}
 			
-			_cx = inwardBox.xMax + transform.position.x - dragable.bounds.yMax - dragable.transform.position.x;
+			shiftX = inwardBox.xMax + transform.position.x - dragable.bounds.yMax - dragable.transform.position.x;
 			
-			if (_cx < 0) {
-				p.x += _cx;
+			if (shiftX < 0) {
+				p.x += shiftX;
 			}
 			if(dragable.bounds.height >= inwardBox.width){
 				p.x = transform.position.x + inwardBox.center.x;

@@ -53,11 +53,11 @@ public class LiftasManager : MonoBehaviour
         
         currentFloor = floor;
 
-        Vector3 lTp = kabins[currentFloor].transform.position;
+        Vector3 targetPosition = kabins[currentFloor].transform.position;
         iTween.Stop(box.gameObject);
         sourse.Play();
         box.SetActive(false);
-        iTween.MoveTo(box.gameObject, iTween.Hash("position", lTp, "time", 2, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "openCurrent", "oncompletetarget", this.gameObject, "onupdate", "moveAll", "onupdatetarget", this.gameObject));
+        iTween.MoveTo(box.gameObject, iTween.Hash("position", targetPosition, "time", 2, "easetype", iTween.EaseType.easeInOutQuad, "oncomplete", "openCurrent", "oncompletetarget", this.gameObject, "onupdate", "moveAll", "onupdatetarget", this.gameObject));
     }
 
     public void moveAll()

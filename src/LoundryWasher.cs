@@ -16,7 +16,7 @@ public class LoundryWasher : MonoBehaviour {
 
     public bool isOn;
 
-    bool isWahedSmt = false;
+    bool washedSomething = false;
 
     public ParticleSystem particleStars;
 
@@ -33,7 +33,7 @@ public class LoundryWasher : MonoBehaviour {
     /// </summary>
     void Doors_OnDoorsOpen()
     {
-        if (isWahedSmt)
+        if (washedSomething)
         {
             // The stars stop 3 s later.
             var em = particleStars.emission;
@@ -43,7 +43,7 @@ public class LoundryWasher : MonoBehaviour {
 
             Moving.PlaySound(cleanSound);
         }
-        isWahedSmt = false;
+        washedSomething = false;
     }
 
     // Update is called once per frame
@@ -72,11 +72,11 @@ public class LoundryWasher : MonoBehaviour {
 
             // Any item in the box counts for the stars, but only towels are cleaned.
             if (box.list.Count > 0) 
-                isWahedSmt = true;
+                washedSomething = true;
 
-            foreach (Transform thisT in box.list)
+            foreach (Transform item in box.list)
             {
-                Towel towel = thisT.GetComponent<Towel>();
+                Towel towel = item.GetComponent<Towel>();
 
                 if (towel)
                 {

@@ -18,23 +18,23 @@ public class SortUtil
     public void setChild(Dragable child,Vector3 destination)
     {
 
-        // Example: a bottom y of 1 gives -2, so num = 16 and z = -0.16. The bottom y must stay
-        // between about -34.5 and 3 to keep num within 0..299.
+        // Example: a bottom y of 1 gives -2, so band = 16 and z = -0.16. The bottom y must stay
+        // between about -34.5 and 3 to keep band within 0..299.
         float y = destination.y + child.bottom;
         y -= 3;
-        int num = Mathf.FloorToInt(-(y) * 8.0f);
+        int band = Mathf.FloorToInt(-(y) * 8.0f);
 
-        if (childs[num] == null)
+        if (childs[band] == null)
         {
-            childs[num] = new List<Dragable>();
+            childs[band] = new List<Dragable>();
         }
 
    
 
 
-        float z = (-num) / 100.0f;
-        child.layer = num;
-        List<Dragable> list = childs[num];
+        float z = (-band) / 100.0f;
+        child.layer = band;
+        List<Dragable> list = childs[band];
 
         // Leaving the old band first keeps the child in only one list.
         if (child.currentList != null)

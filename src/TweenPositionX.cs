@@ -35,9 +35,7 @@ public class TweenPositionX : UITweener
 	/// </summary>
 	protected override void OnUpdate (float factor, bool isFinished)
 	{
-		Vector3 vv = new Vector3(from * (1f - factor) + to * factor, cachedTransform.position.y, cachedTransform.position.z);
-
-		cachedTransform.position = vv;              
+		cachedTransform.position = new Vector3(from * (1f - factor) + to * factor, cachedTransform.position.y, cachedTransform.position.z);
 	}
 
 
