@@ -52,7 +52,7 @@ public class Mouth : MonoBehaviour, IHolder
 
 
     public AudioSource audioSource;
-    float drinkingTimer;
+    float drinkingStartTime;
     float juokiasiTimer;
     float uostymasTimer;
     float juokiasiDelayTimer;
@@ -405,7 +405,7 @@ public class Mouth : MonoBehaviour, IHolder
     private void Glass_onEnd()
     {
         StopSound();
-        var drinkTime = Time.realtimeSinceStartup - drinkingTimer;
+        var drinkTime = Time.realtimeSinceStartup - drinkingStartTime;
         print("dr+" + drinkTime);
         GotoNeutral();
         if (drinkTime > 1)
@@ -416,7 +416,7 @@ public class Mouth : MonoBehaviour, IHolder
 
     private void Glass_onStart()
     {
-        drinkingTimer = Time.realtimeSinceStartup;
+        drinkingStartTime = Time.realtimeSinceStartup;
         PlaySound(geriaAc, true);
         mouthSprite.sprite = mouthOpenSprite;
         mouthSprite.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
@@ -537,8 +537,8 @@ public class Mouth : MonoBehaviour, IHolder
             if (isvalomDantisDelayTimer <= 0)
             {
                 isvalomDantisDelayTimer = 0;
-                float tt = Time.realtimeSinceStartup - valomdantisTm;
-                if (tt > 1)
+                float brushingTime = Time.realtimeSinceStartup - valomdantisTm;
+                if (brushingTime > 1)
                 {
                     var t = PlaySound(isvalomDantisAc);
                     Smile(t);
