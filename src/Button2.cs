@@ -200,21 +200,21 @@ public class Button2 : MonoBehaviour, TouchableInterface
 				inCollider = false;
 				// inputPosition is in screen space. Its z is replaced by the collider centre's z
 				// so the 3D Bounds.Contains test works as a 2D hit test.
-				Vector3 tempVec = Camera.main.ScreenToWorldPoint (inputPosition);
+				Vector3 worldPoint = Camera.main.ScreenToWorldPoint (inputPosition);
 				// A 2D collider is checked first. With no collider at all, the release counts as
 				// outside.
 				if (buttonObject.GetComponent<Collider2D>() != null)
 				{
-					tempVec.z = buttonObject.GetComponent<Collider2D>().bounds.center.z;
-					if (buttonObject.GetComponent<Collider2D>().bounds.Contains (tempVec))
+					worldPoint.z = buttonObject.GetComponent<Collider2D>().bounds.center.z;
+					if (buttonObject.GetComponent<Collider2D>().bounds.Contains (worldPoint))
 					{
 						inCollider = true;
 					}
 				}
 				else if (buttonObject.GetComponent<Collider>() != null)
 				{
-					tempVec.z = buttonObject.GetComponent<Collider>().bounds.center.z;
-					if (buttonObject.GetComponent<Collider>().bounds.Contains (tempVec))
+					worldPoint.z = buttonObject.GetComponent<Collider>().bounds.center.z;
+					if (buttonObject.GetComponent<Collider>().bounds.Contains (worldPoint))
 					{
 						inCollider = true;
 					}

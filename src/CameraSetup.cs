@@ -57,12 +57,10 @@ public class CameraSetup : MonoBehaviour
             if (toUpdate[i] != null)
             {
 
-                GameObject smt = toUpdate[i];
-
-                Align a = smt.GetComponent<Align>();
-                if (a)
+                Align align = toUpdate[i].GetComponent<Align>();
+                if (align)
                 {
-                    a.Resize();
+                    align.Resize();
                 }
             }
 

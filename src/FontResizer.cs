@@ -4,8 +4,8 @@ using UnityEngine.UI;
 public class FontResizer : MonoBehaviour {
 		
 		
-	float width = 0f, height = 0f;
-	float ypotinousa = 0f;
+	float widthSquared = 0f, heightSquared = 0f;
+	float diagonalPixels = 0f;
 	public Text thisText = null;
 	public float currentDiagonalInches = 0f;
 	public float targetDiagonalInches = 5.5f; //type your device's DiagonalInches, so that big smartphone's fontsize will not bigger than the font that smaller screen has.
@@ -27,13 +27,13 @@ public class FontResizer : MonoBehaviour {
 		
 	void ScreenInch()
 	{
-		width = Screen.width*Screen.width;
-		height = Screen.height*Screen.height;
-		ypotinousa = width + height;
-		ypotinousa = Mathf.Sqrt (ypotinousa);
+		widthSquared = Screen.width*Screen.width;
+		heightSquared = Screen.height*Screen.height;
+		diagonalPixels = widthSquared + heightSquared;
+		diagonalPixels = Mathf.Sqrt (diagonalPixels);
 		// Diagonal pixels over dpi gives inches. For example, 1080x1920 at 400 dpi gives about
 		// 2203 px, which is about 5.5 inches.
-		currentDiagonalInches = ypotinousa/Screen.dpi;
+		currentDiagonalInches = diagonalPixels/Screen.dpi;
 	}
 		
 	void ChangeFontSize()

@@ -334,11 +334,11 @@ public class GrownUps : MonoBehaviour
         m_SubscribeButton.transform.Find("TextSending").gameObject.SetActive(true);
     }
 
-    void SubscribeCallback(bool error)
+    void SubscribeCallback(bool subscribed)
     {
         // The callback clears "Sending" before showing the result.
         HideSubscribeCallbackText();
-        if (!error)
+        if (!subscribed)
         {
             FirebaseAnalytics.LogEvent("GrownUps_Subscribe");
             m_SubscribeButton.transform.Find("TextSubscribed").gameObject.SetActive(true);

@@ -28,7 +28,7 @@ public class GrownUpsManager : MonoBehaviour {
 	public GoToWebPage rateAndReview = null;
 	public RateNative rateNative;
 
-	int needToResizeOnLoad = 0;
+	int framesUntilResize = 0;
 	public RectTransform firstObject = null;
 	public RectTransform lastObject = null;
 
@@ -73,7 +73,7 @@ public class GrownUpsManager : MonoBehaviour {
 		content2.text = grownUpsContent2;
 
 		// Update counts this down 2, 1, 0, then resizes on the third frame and parks at -1.
-		needToResizeOnLoad = 2; // time to update the "UI"
+		framesUntilResize = 2; // time to update the "UI"
 	}
 
 	
@@ -82,27 +82,26 @@ public class GrownUpsManager : MonoBehaviour {
 	
 		// Because the field starts at 0, the first Update also resizes once before any content
 		// loads.
-		if(needToResizeOnLoad > 0)
-			needToResizeOnLoad--;
-		else if(needToResizeOnLoad == 0)
+		if(framesUntilResize > 0)
+			framesUntilResize--;
+		else if(framesUntilResize == 0)
 		{
 			ScrollableAreaResizer();
-			needToResizeOnLoad--;
+			framesUntilResize--;
 		}
 	}
 
 	void ScrollableAreaResizer () {
 		ResizeScrollRect resizer = GetComponentInParent<ResizeScrollRect>();
 		
-		Vector2 lastObjectBottom = lastObject.position;
 		Vector2 lastObjectTranslation = lastObject.anchoredPosition;
-		lastObjectTranslation.y = lastObjectBottom.y - 2f;
+		lastObjectTranslation.y = lastObject.position.y - 2f;
 		// Subtracting the whole vector sets the anchored x to zero and moves y down by the world y
 		// minus 2.
 		lastObject.anchoredPosition -= lastObjectTranslation;
 		
 		float firstObjectTop = firstObject.position.y;
-		float lastObjectBottom2 = lastObject.position.y;
+		float lastObjectBottom = lastObject.position.y;
 
 		RectTransform thisrt = gameObject.GetComponent<RectTransform>();
 	
@@ -110,15 +109,15 @@ public class GrownUpsManager : MonoBehaviour {
 		newRtSize.x = thisrt.parent.GetComponent<RectTransform>().sizeDelta.x;
 		// Content height is the measured world span times the resizer scale. It is never less than
 		// the parent's height, so short text still fills the view.
-		newRtSize.y = Mathf.Abs(lastObjectBottom2 - firstObjectTop) * resizer.Scale;
+		newRtSize.y = Mathf.Abs(lastObjectBottom - firstObjectTop) * resizer.Scale;
 		if(newRtSize.y < thisrt.parent.GetComponent<RectTransform>().sizeDelta.y) newRtSize.y = thisrt.parent.GetComponent<RectTransform>().sizeDelta.y;
 		thisrt.sizeDelta = newRtSize;
 
 		Vector2 newRtPosition = thisrt.localPosition;
-		float screenSizeY = (thisrt.parent.GetComponent<RectTransform>().sizeDelta.y);
+		float parentHeight = (thisrt.parent.GetComponent<RectTransform>().sizeDelta.y);
 		// With centred pivots this lines up the content's top with the parent's top. For example,
 		// content 1000 and parent 600 give y = -500 + 300 = -200.
-		newRtPosition.y = (-1f) * newRtSize.y / 2 + screenSizeY / 2;
+		newRtPosition.y = (-1f) * newRtSize.y / 2 + parentHeight / 2;
 		thisrt.localPosition = newRtPosition;
 	}
 }

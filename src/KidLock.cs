@@ -35,8 +35,7 @@ public class KidLock : MonoBehaviour {
 		presedNums = 0;
 
 		// this 1 step just for localization
-		SmartLocalization.LanguageManager _instance = SmartLocalization.LanguageManager.Instance;
-		lockTitle.text = _instance.GetTextValue("Grownups.kidlock");
+		lockTitle.text = SmartLocalization.LanguageManager.Instance.GetTextValue("Grownups.kidlock");
 	}
 	public void Close()
 	{
@@ -44,13 +43,13 @@ public class KidLock : MonoBehaviour {
 		if (activeILockEnabler != null) activeILockEnabler.AccessDenied();
 		needToClose = true;
 	}
-	public void Button(Text tmpText)
+	public void Button(Text pressedText)
 	{
 		// Exactly two presses are taken. Later presses are ignored until OnEnable resets the
 		// count.
 		if (presedNums >= 2)
 			return;
-		answerText.text += tmpText.text;
+		answerText.text += pressedText.text;
 		presedNums++;
 		if (presedNums == 2)
 		{

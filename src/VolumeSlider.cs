@@ -31,11 +31,11 @@ public class VolumeSlider : MonoBehaviour, TouchableInterface {
 		if (voiceAudioSource == null) voiceAudioSource = AudioPlayer.instance.voicePlayer;
 		if (sfx2AudioSource == null) sfx2AudioSource = AudioPlayer.instance.sfxLoopingPlayer2;
 		// Defaults to full volume when nothing is saved.
-		float newPosition = PlayerPrefs.GetFloat("AudioLevel",1.0f);
+		float savedLevel = PlayerPrefs.GetFloat("AudioLevel",1.0f);
 		Vector3 tempPosition = transform.position;
 		// Maps a level from 0 to 1 onto the track, which runs from one unit right of minSound to
 		// one unit left of maxSound. For example, min 0, max 10 and level 0.5 give x 5.
-		tempPosition.x =  minSound.transform.position.x + 1 + newPosition * (maxSound.transform.position.x - 1 - (minSound.transform.position.x + 1));
+		tempPosition.x =  minSound.transform.position.x + 1 + savedLevel * (maxSound.transform.position.x - 1 - (minSound.transform.position.x + 1));
 		SetPosition(tempPosition);
 	}
 	

@@ -59,7 +59,7 @@ public class ZoomManager : MonoBehaviour
         // The flag flips on every call, and alignToFloor is on only after a return to defaultZoom.
         zoomOut =!zoomOut;
         over.SetActive(!toZoomOut);
-        moving.alignToFloor =! zoomOut;  ;
+        moving.alignToFloor =! zoomOut;
 
         // Stopping by name lets a new zoom replace one in progress, starting from the current
         // size.
