@@ -169,15 +169,15 @@ public class CrossPromoteVideo : UniversalServerAdverts<CrossPromoteDataFinal>
                 List<Texture2D> loadedIcons = new List<Texture2D>();
                 List<Texture2D> loadedBackgrounds = new List<Texture2D>();
                 bool allLoaded = true;
-                foreach (CrossPromoteData pI in m_CrossPromoteInfo.Array)
+                foreach (CrossPromoteData promo in m_CrossPromoteInfo.Array)
                 {
-                    Texture2D loadedI = LoadPersistentImage(persistentPath + pI.AppName + "Icon.png");
-                    loadedIcons.Add(loadedI);
-                    allLoaded = allLoaded && loadedI != null;
+                    Texture2D loadedIcon = LoadPersistentImage(persistentPath + promo.AppName + "Icon.png");
+                    loadedIcons.Add(loadedIcon);
+                    allLoaded = allLoaded && loadedIcon != null;
 
-                    Texture2D loadedB = LoadPersistentImage(persistentPath + pI.AppName + "Background.png");
-                    loadedBackgrounds.Add(loadedB);
-                    allLoaded = allLoaded && loadedB != null;
+                    Texture2D loadedBackground = LoadPersistentImage(persistentPath + promo.AppName + "Background.png");
+                    loadedBackgrounds.Add(loadedBackground);
+                    allLoaded = allLoaded && loadedBackground != null;
                 }
 
                 if (allLoaded)
@@ -221,8 +221,7 @@ public class CrossPromoteVideo : UniversalServerAdverts<CrossPromoteDataFinal>
 
     private IEnumerator PlayVideo(string url)
     {
-        FullScreenMovieControlMode playerControlMode = FullScreenMovieControlMode.Hidden;
-        yield return Handheld.PlayFullScreenMovie(url, Color.black, playerControlMode, FullScreenMovieScalingMode.Fill);
+        yield return Handheld.PlayFullScreenMovie(url, Color.black, FullScreenMovieControlMode.Hidden, FullScreenMovieScalingMode.Fill);
 
         ShowBanner(m_CrossPromoAdIndex);
 
@@ -288,7 +287,7 @@ public class CrossPromoteVideo : UniversalServerAdverts<CrossPromoteDataFinal>
 
     protected override string GetPersistentPath()
     {
-        return Application.persistentDataPath + "/CrossPromo/" + FirebaseRemoteConfig.GetValue("CrossPromoteVersion").StringValue + "/"; ;
+        return Application.persistentDataPath + "/CrossPromo/" + FirebaseRemoteConfig.GetValue("CrossPromoteVersion").StringValue + "/";
     }
 
     private string GetCachedVersion()

@@ -101,12 +101,12 @@ public class CustomPushNotificationOpen : UniversalServerAdverts<PushNotificatio
     protected virtual void Init(bool newRemoteConfigValues) {
         // The key spelling "PushNotificationVesion" must match the constant in InitRemoteConfig
         // and the key in remote config.
-        string m_RemoteConfigVersion = FirebaseRemoteConfig.GetValue("PushNotificationVesion").StringValue;
+        string remoteConfigVersion = FirebaseRemoteConfig.GetValue("PushNotificationVesion").StringValue;
         // Unlike MoreAppsIOS, loading starts as soon as config arrives, so the banner is ready
         // before any push.
-        bool m_UseLocal = GetCachedVersion() == m_RemoteConfigVersion && !newRemoteConfigValues && PlayerPrefs.HasKey(m_PrefsKey);
+        bool useLocal = GetCachedVersion() == remoteConfigVersion && !newRemoteConfigValues && PlayerPrefs.HasKey(m_PrefsKey);
 
-        if (m_UseLocal) {
+        if (useLocal) {
             LoadFromPersistentIfPossible();
         }
         else {

@@ -115,10 +115,10 @@ public class MoreAppsIOS : UniversalServerAdverts<MoreAppsInfo> {
         // Only records the decision; loading waits until the page is actually opened, unless
         // OpenStore already asked for it.
         m_ReceivedRemoteConfigValues = true;
-        string m_RemoteConfigVersion = FirebaseRemoteConfig.GetValue("MoreAppsVersion").StringValue;
+        string remoteConfigVersion = FirebaseRemoteConfig.GetValue("MoreAppsVersion").StringValue;
         // Cache is reused only when the stored version equals the remote one and the fetch
         // produced no newly activated values; any new activation forces a fresh download.
-        m_UseLocal = GetCachedVersion() == m_RemoteConfigVersion && !newRemoteConfigValues && PlayerPrefs.HasKey(m_PrefsKey);
+        m_UseLocal = GetCachedVersion() == remoteConfigVersion && !newRemoteConfigValues && PlayerPrefs.HasKey(m_PrefsKey);
 
         if (m_RequestedLoading) {
             StartLoading(m_UseLocal);
@@ -235,8 +235,6 @@ public class MoreAppsIOS : UniversalServerAdverts<MoreAppsInfo> {
         if (value) {
             tap.gameObject.SetActive(true);
             m_Camera.enabled = true;
-        }
-        else {
         }
 
         // Slide distance is 700 scaled by aspect ratio, roughly the panel's width in canvas units;

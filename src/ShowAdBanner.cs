@@ -11,12 +11,12 @@ public class ShowAdBanner : MonoBehaviour, IClickable
 		// held.
 		m_Banner = FindObjectOfType<SideBanner>();
 		m_Banner.ShowBanners();
-		GameObject m_MainCamera = Camera.main.gameObject;
-		m_CamStartSlide = m_MainCamera.transform.position;
+		GameObject mainCamera = Camera.main.gameObject;
+		m_CamStartSlide = mainCamera.transform.position;
 		Moving.instance.m_CameraEnable = false;
 		// Camera control is switched off first. The camera then tweens for 0.6 s from its current
 		// position to the child named TargetCamera.
-		TweenPosition.Begin(m_MainCamera, 0.6f, this.transform.Find("TargetCamera").position, m_MainCamera.transform.position);
+		TweenPosition.Begin(mainCamera, 0.6f, this.transform.Find("TargetCamera").position, mainCamera.transform.position);
 	}
 
 	public void ReleaseOutside(TouchInfo ti)

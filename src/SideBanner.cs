@@ -92,10 +92,10 @@ public class SideBanner : MonoBehaviour
 
         GameObject camera = Camera.main.gameObject;
         TweenPosition.Begin(camera, 0.6f, new Vector3(-0.6300001f, camera.transform.position.y, camera.transform.position.z),
-                             camera.transform.position, (UITweener.OnFinished)(() =>
+                             camera.transform.position, () =>
         {
             Moving.instance.m_CameraEnable = true;
-        }), UITweener.Method.EaseInOut);
+        }, UITweener.Method.EaseInOut);
         StopCoroutine(m_TweenCoroutine);
     }
 
@@ -113,11 +113,11 @@ public class SideBanner : MonoBehaviour
 
     private void Init(bool newRemoteConfigValues)
     {
-        string values = FirebaseRemoteConfig.GetValue("SideBanerVersion").StringValue;
+        string remoteVersion = FirebaseRemoteConfig.GetValue("SideBanerVersion").StringValue;
         // The cache is used only when the stored version equals the remote one and Init came from
         // the already-fetched path (Awake passes false); a fresh fetch always re-downloads.
-        bool USELOCAL = GetCachedVersion() == values && newRemoteConfigValues == false;
-        StartCoroutine(StartLoadingBanners(USELOCAL));
+        bool useLocal = GetCachedVersion() == remoteVersion && newRemoteConfigValues == false;
+        StartCoroutine(StartLoadingBanners(useLocal));
     }
 
     private IEnumerator StartLoadingBanners(bool useLocal)
@@ -173,7 +173,6 @@ public class SideBanner : MonoBehaviour
     private void LoadLocalBanner()
     {
         Debug.Log("LOADING LOCAL SIDE BANNERS");
-        string jsonValue = GetJSON();
         // The local path numbers screenshots by m_ScreenShots.Count just like the download path,
         // so a missing file shifts later indices and leaves that banner with fewer screenshots.
         m_BannerInfo = JsonHelper.getJsonArray<BannerInfo>(GetJSON());
@@ -189,7 +188,6 @@ public class SideBanner : MonoBehaviour
 
             CreateBanner(bc);
         }
-        return;
     }
 
     private void CreateBanner(BannerComponents bc)
@@ -201,12 +199,12 @@ public class SideBanner : MonoBehaviour
             m_Components.Remove(bc);
             return;
         }
-        Vector2 textSize = new Vector2(bc.m_ScreenShots[0].width, bc.m_ScreenShots[0].height);
+        Vector2 screenshotSize = new Vector2(bc.m_ScreenShots[0].width, bc.m_ScreenShots[0].height);
         bc.m_Object = Instantiate(m_BannerReference, m_Layout);
 
         // The outline is the screenshot size plus fixed padding, e.g. a 540x960 screenshot gives a
         // 574x1142 outline; SetupGrid uses the same padding for grid cells.
-        bc.m_Object.transform.Find("Outline").GetComponent<RectTransform>().sizeDelta = textSize + new Vector2(34f, 182f);
+        bc.m_Object.transform.Find("Outline").GetComponent<RectTransform>().sizeDelta = screenshotSize + new Vector2(34f, 182f);
         for (int i =0; i< bc.m_ScreenShots.Count; i++)
         {
             GameObject go = new GameObject();
@@ -214,9 +212,9 @@ public class SideBanner : MonoBehaviour
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
             RectTransform r = go.AddComponent<RectTransform>();
-            r.sizeDelta = textSize;
+            r.sizeDelta = screenshotSize;
             Image image = go.AddComponent<Image>();
-            image.sprite = Sprite.Create(bc.m_ScreenShots[i], new Rect(0, 0, textSize.x, textSize.y), new Vector2(0.5f, 0.5f));
+            image.sprite = Sprite.Create(bc.m_ScreenShots[i], new Rect(0, 0, screenshotSize.x, screenshotSize.y), new Vector2(0.5f, 0.5f));
             image.SetNativeSize();
             TweenAnchorPosition t = go.AddComponent<TweenAnchorPosition>();
             t.duration = 0.7f;
@@ -256,7 +254,7 @@ public class SideBanner : MonoBehaviour
         float height = GetComponent<RectTransform>().sizeDelta.y;
         // Width follows the screen aspect at the current height, capped at 1920, e.g. a height of
         // 1080 on a 2340x1080 screen gives 2340, clamped to 1920.
-        GetComponent<RectTransform>().sizeDelta = new Vector2(Mathf.Clamp(height * 1f * Screen.width / Screen.height, 0f, 1920f), height);
+        GetComponent<RectTransform>().sizeDelta = new Vector2(Mathf.Clamp(height * Screen.width / Screen.height, 0f, 1920f), height);
 
 
         for(int i =0; i< m_Components.Count; i++)
@@ -265,8 +263,8 @@ public class SideBanner : MonoBehaviour
         }
         // Grid cells take their size from the first banner's first screenshot, so all banners are
         // assumed to share one screenshot size and the list must not be empty.
-        Vector2 textSize = new Vector2(m_Components[0].m_ScreenShots[0].width, m_Components[0].m_ScreenShots[0].height);
-        m_Layout.GetComponent<GridLayoutGroup>().cellSize = textSize + new Vector2(34f, 182f);
+        Vector2 screenshotSize = new Vector2(m_Components[0].m_ScreenShots[0].width, m_Components[0].m_ScreenShots[0].height);
+        m_Layout.GetComponent<GridLayoutGroup>().cellSize = screenshotSize + new Vector2(34f, 182f);
     }
 
     private IEnumerator TweenImages()

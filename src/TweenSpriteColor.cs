@@ -7,7 +7,7 @@ using UnityEngine;
 public class TweenSpriteColor : UITweener
 {
 	
-	SpriteRenderer mImage;
+	SpriteRenderer mRenderer;
 
 	public Color from = Color.white;
 	public Color to = Color.white;
@@ -17,13 +17,13 @@ public class TweenSpriteColor : UITweener
 	{
 			get
 			{
-				if (mImage != null) return mImage.color;
+				if (mRenderer != null) return mRenderer.color;
                 return Color.black;
 			}
 			set
 			{
-				if (mImage != null)
-					mImage.color = value;
+				if (mRenderer != null)
+					mRenderer.color = value;
 
 			}
 
@@ -37,7 +37,7 @@ public class TweenSpriteColor : UITweener
 	void Awake()
 	{
 		
-		mImage = GetComponent<SpriteRenderer>();
+		mRenderer = GetComponent<SpriteRenderer>();
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished)

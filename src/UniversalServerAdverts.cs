@@ -70,8 +70,7 @@ public class UniversalServerAdverts <T> : UniversalServerNegotiator
                 if (m_PngRequests == null)
                 {
                     Debug.Log("Main json OK "+this);
-                    T os = m_JsonRequest.GetObject(); 
-                    RequestPngs(os);
+                    RequestPngs(m_JsonRequest.GetObject());
                 }
                 else
                 {
