@@ -8,12 +8,10 @@ public delegate void ChairItemMoved(Dragable item);
 
 public delegate void DoorsMoved();
 
-[AddComponentMenu("Project/Glass")]
 public delegate void GlassEvent();
 
 public delegate void ItemMoved(Dragable item);
 
-[AddComponentMenu("Project/Dragable")]
 public delegate void ThisMoved();
 
 public delegate void UnlockDelegate();

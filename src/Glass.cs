@@ -4,6 +4,7 @@ using UnityEngine;
 /// Holder on the head for glasses and juice. Drinking starts at the first Activate call and ends
 /// once the calls stop for 0.07 s; it never takes the item.
 /// </summary>
+[AddComponentMenu("Project/Glass")]
 public class Glass : MonoBehaviour, IHolder
 {
 	public event GlassEvent onStart;
