@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// ChairItemMoved and ItemMoved have the same signature but are distinct types and can't be swapped
 /// for each other.
